@@ -95,11 +95,7 @@ namespace DRATELOR
 
         public static UsbCommand CmdQuerySimulatorConnectionState = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_QUERY_SIMULATOR_CONNECT_STATE, "Query Simulator Connection State");
         public static UsbCommand CmdQuerySimulatorType = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_QUERY_SIMULATOR_TYPE, "Query Simulator Type");
-        /// <summary>
-        /// This descriptor is built from CMD_ID_QUERY_SIMULATOR_TYPE (0xBD), the same id as
-        /// CmdQuerySimulatorType, not from CMD_ID_QUERY_SIMULATOR_VER.
-        /// </summary>
-        public static UsbCommand CmdQuerySimulatorVer = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_QUERY_SIMULATOR_TYPE, "Query Simulator Version");
+        public static UsbCommand CmdQuerySimulatorVer = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_QUERY_SIMULATOR_VER, "Query Simulator Version");
 
         public static UsbCommand CmdReadDeviceSerial = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_READ_DEVICE_SERIAL, "Read Device Serial Number");
         public static UsbCommand CmdReadDeviceVersion = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_READ_DEVICE_VER, "Read Device Verison");
@@ -107,10 +103,7 @@ namespace DRATELOR
 
         // ack值        
         public static UsbCommand CmdAckOK = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_NG, DRATELOR.Commands.CMD_ID_ACK_OK, "OK");
-        /// <summary>
-        /// Built from the same two arguments as CmdAckOK; the two differ only in their label.
-        /// </summary>
-        public static UsbCommand CmdAckNG = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_NG, DRATELOR.Commands.CMD_ID_ACK_OK, "NG");
+        public static UsbCommand CmdAckNG = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_NG, DRATELOR.Commands.CMD_ID_ACK_NG, "NG");
 
         /// <summary>
         /// Data descriptors carry only a data type tag and a label, no ack byte.

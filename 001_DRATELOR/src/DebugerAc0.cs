@@ -1,6 +1,5 @@
 using DebugService;
 using DebugSymbols;
-using ZDebug;
 using System.Windows.Forms;
 
 

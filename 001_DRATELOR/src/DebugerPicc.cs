@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DebugService;
 using DebugSymbols;
-using ZDebug;
 using DRATELOR;
 
 

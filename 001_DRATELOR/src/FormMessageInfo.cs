@@ -119,12 +119,14 @@ namespace DRATELOR
         {
             this.ShowWindow(true);
             _tabViewEx.ShowPage(_frmErrList);
+            _frmErrList.AddListError(msg);
         }
 
         public void AddDebugString(string msg)
         {
             this.ShowWindow(true);
             _tabViewEx.ShowPage(_frmDebug);
+            _frmDebug.AddDebugString(msg);
         }
 
 		protected override void Dispose(bool disposing)

@@ -1,12 +1,7 @@
 using System.Collections.Generic;
 
-using ZTestDRATELOR;
 using System.Windows.Forms;
 using System.IO;
-using ZToolWin;
-using ZGui.ZDoc;
-using ZGui;
-using DebugService.Core.Base;
 
 
 
