@@ -30,7 +30,7 @@ namespace DRATELOR
             this.Text = "RAM";
             this.FormBorderStyle = FormBorderStyle.SizableToolWindow;
             this.ShowInTaskbar = false;
-            this.ClientSize = new System.Drawing.Size(640, 360);
+            this.ClientSize = new System.Drawing.Size(760, 360);
 
             HexView = new ZHexDataView();
             HexView.Mode = FormatMode.HEX16;

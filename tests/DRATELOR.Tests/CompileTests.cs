@@ -14,6 +14,7 @@ namespace DRATELOR.Tests
     /// Build > Compile: FormMain's compile through CompilerManager.StartCompile, CompilerPicc and the
     /// cc1 stand-in, on a project in a temp folder.
     /// </summary>
+    [Collection("Program.mainForm")]
     public class CompileTests : IDisposable
     {
         private const string MainC = "#include \"util.h\"\nint count;\n\nvoid main(void)\n{\n    count = add(count);\n}\n";

@@ -142,7 +142,10 @@ namespace DRATELOR.Tests
             if (!socat.HasExited)
             {
                 socat.Kill();
+                socat.WaitForExit();
             }
+            // Killed, socat leaves its link behind; other tests expect no device there.
+            File.Delete(Link);
         }
     }
 

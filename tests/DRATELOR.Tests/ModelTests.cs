@@ -14,7 +14,10 @@ namespace DRATELOR.Tests
 {
     /// <summary>
     /// DRATELOR's model: config words, chips, projects, compiler messages, the command runner.
+    /// (In the collection of the other form tests: forms built on two threads at once crash
+    /// libgdiplus's text measuring.)
     /// </summary>
+    [Collection("Program.mainForm")]
     public class ModelTests : IDisposable
     {
         private readonly string dir;
