@@ -1,8 +1,9 @@
 #!/bin/sh
 # Starts DRATELOR with the USB emulator stand-in: socat gives the emulator a PTY at
 # /tmp/dratelor-usb (the usb-device setting), then DRATELOR runs; socat stops when it exits.
-# Builds nothing: run `dotnet build` for 001_DRATELOR and stubs/emulator first.
 REPO="$(cd "$(dirname "$0")" && pwd)"
+
+dotnet build "$REPO/DRATELOR.sln" -v quiet -nologo || exit 1
 
 socat PTY,link=/tmp/dratelor-usb,raw,echo=0 EXEC:"mono $REPO/stubs/emulator/bin/Debug/net48/emulator.exe" &
 SOCAT_PID=$!

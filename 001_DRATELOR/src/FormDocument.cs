@@ -87,6 +87,9 @@ namespace DRATELOR
                     }
                     FilePath = dlg.FileName;
                     this.Text = Path.GetFileName(FilePath);
+                    // Mono repaints an MDI child's caption only when the window changes size.
+                    this.Width += 1;
+                    this.Width -= 1;
                 }
             }
 

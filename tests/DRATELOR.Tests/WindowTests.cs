@@ -13,6 +13,7 @@ namespace DRATELOR.Tests
     /// <summary>
     /// DRATELOR's windows, with a FormMain as Program.mainForm and a project in a temp folder.
     /// </summary>
+    [Collection("Program.mainForm")]
     public class WindowTests : IDisposable
     {
         private readonly FormMain main;
