@@ -24,14 +24,6 @@ namespace DRATELOR
         }
 
         /// <summary>
-        /// The rows listed.
-        /// </summary>
-        public ListBox.ObjectCollection DebugStrings
-        {
-            get { return listBoxDebug.Items; }
-        }
-
-        /// <summary>
         /// Lists one debug message.
         /// </summary>
         public void AddDebugString(string msg)

@@ -30,14 +30,6 @@ namespace DRATELOR
         }
 
         /// <summary>
-        /// The rows listed.
-        /// </summary>
-        public ListView.ListViewItemCollection Errors
-        {
-            get { return listViewErr.Items; }
-        }
-
-        /// <summary>
         /// Lists one compiler line.
         /// </summary>
         public void AddListError(string msg)

@@ -27,14 +27,6 @@ namespace DRATELOR
         }
 
         /// <summary>
-        /// The rows listed.
-        /// </summary>
-        public ListBox.ObjectCollection Results
-        {
-            get { return listBoxResults.Items; }
-        }
-
-        /// <summary>
         /// Lists one hit.
         /// </summary>
         public void AddSearchResult(string str)

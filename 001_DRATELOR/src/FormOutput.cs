@@ -29,14 +29,6 @@ namespace DRATELOR
         }
 
         /// <summary>
-        /// The text shown.
-        /// </summary>
-        public string OutputText
-        {
-            get { return textBoxOutput.Text; }
-        }
-
-        /// <summary>
         /// Appends msg as a line.
         /// </summary>
         public void ShowString(string msg)

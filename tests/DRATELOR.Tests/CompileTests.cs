@@ -64,15 +64,15 @@ namespace DRATELOR.Tests
 
         private string OutputText
         {
-            get { return main.MessageInfo.FrmOutput.OutputText; }
+            get { return main.MessageInfo.FrmOutput.Controls[0].Text; }
         }
 
         private ListView.ListViewItemCollection ErrorRows
         {
             get
             {
-                object page = typeof(FormMessageInfo).GetField("_frmErrList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.MessageInfo);
-                return ((FormErrList)page).Errors;
+                Form page = (Form)typeof(FormMessageInfo).GetField("_frmErrList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.MessageInfo);
+                return ((ListView)page.Controls[0]).Items;
             }
         }
 

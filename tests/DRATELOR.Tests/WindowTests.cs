@@ -234,9 +234,9 @@ namespace DRATELOR.Tests
             main.MessageInfo.AddListError("error:a.c(3):(1) oops");
             main.MessageInfo.AddDebugString("PC=0x0010");
 
-            Assert.Contains("compiled", main.MessageInfo.FrmOutput.OutputText);
-            Assert.Equal("error:a.c(3):(1) oops", FindPage<FormErrList>(main.MessageInfo).Errors[0].Text);
-            Assert.Equal("PC=0x0010", FindPage<FormDebug>(main.MessageInfo).DebugStrings[0]);
+            Assert.Contains("compiled", main.MessageInfo.FrmOutput.Controls[0].Text);
+            Assert.Equal("error:a.c(3):(1) oops", ((ListView)FindPage<FormErrList>(main.MessageInfo).Controls[0]).Items[0].Text);
+            Assert.Equal("PC=0x0010", ((ListBox)FindPage<FormDebug>(main.MessageInfo).Controls[0]).Items[0]);
         }
 
         [Fact]
@@ -249,7 +249,7 @@ namespace DRATELOR.Tests
             main.DoFindInFiles("x");
 
             Assert.Equal(new object[] { files[0].Path + "(1): int x;", files[0].Path + "(2): void f() { x = 1; }", files[1].Path + "(2): int x2;" },
-                main.MessageInfo.FrmFindInFiles.Results.Cast<object>());
+                ((ListBox)main.MessageInfo.FrmFindInFiles.Controls[0]).Items.Cast<object>());
         }
 
         [Fact]
