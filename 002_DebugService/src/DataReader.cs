@@ -68,12 +68,14 @@ namespace DebugService
 		}
 
 		/// <summary>
-		/// Ends the reader thread after its current round.
+		/// Ends the reader thread after its current round and waits for it, so no read is left
+		/// on the device.
 		/// </summary>
 		public void RamReaderExit()
 		{
 			exit = true;
 			startReadData.Set();
+			thread.Join();
 		}
 
 		private void ReadLoop()

@@ -78,12 +78,15 @@ namespace DRATELOR.Tests
             Assert.True(chip.UserRomSize > 0);
             Assert.NotEmpty(chip.Rams);
             Assert.All(chip.Rams, ram => Assert.True(ram.StartAddr >= 0 && ram.StartAddr + ram.Size <= 0x200));
+            chip.ConfigForm.Dispose();
         }
 
         [Fact]
         public void GetAllChips_HasEveryConcreteChip_CreateChipKnowsOnlyTheirNames()
         {
-            string[] names = AbstractChip.GetAllChips().Select(c => c.Name).ToArray();
+            List<AbstractChip> chips = AbstractChip.GetAllChips();
+            string[] names = chips.Select(c => c.Name).ToArray();
+            chips.ForEach(c => c.ConfigForm.Dispose());
 
             Assert.Equal(15, names.Length);
             Assert.Equal(names.Length, names.Distinct().Count());
@@ -95,10 +98,11 @@ namespace DRATELOR.Tests
         [InlineData("HS16F6830")]
         public void Chip_LocksHrcDoubled(string name)
         {
-            FormChipConfig form = AbstractChip.CreateChip(name).ConfigForm;
-
-            Assert.Equal(0x2000u, form.GetConfigWordValues()[2]);
-            Assert.False(form.Controls.Find("comboBoxHRC", true)[0].Enabled);
+            using (FormChipConfig form = AbstractChip.CreateChip(name).ConfigForm)
+            {
+                Assert.Equal(0x2000u, form.GetConfigWordValues()[2]);
+                Assert.False(form.Controls.Find("comboBoxHRC", true)[0].Enabled);
+            }
         }
 
         [Fact]
@@ -131,6 +135,8 @@ namespace DRATELOR.Tests
             Assert.Equal(new[] { Path.Combine(prjDir, "main.c"), Path.Combine(prjDir, "lib", "util.asm") },
                 loaded.GetFiles(null).Select(f => f.Path));
             Assert.Equal(new[] { prjDir, Path.Combine(prjDir, "lib") }, loaded.GetDirectories());
+            project.CurChip.ConfigForm.Dispose();
+            loaded.CurChip.ConfigForm.Dispose();
         }
 
         [Theory]
@@ -273,6 +279,7 @@ namespace DRATELOR.Tests
             Assert.StartsWith("Debug start failed", e.Message);
             Assert.False(debuger.Debugging);
             Assert.False(UsbHID.IsOpen);
+            project.CurChip.ConfigForm.Dispose();
         }
     }
 }

@@ -191,7 +191,20 @@ namespace DRATELOR.Chips
         /// </summary>
         public static AbstractChip CreateChip(string name)
         {
-            return GetAllChips().Find(c => c.Name == name);
+            AbstractChip found = null;
+            foreach (AbstractChip chip in GetAllChips())
+            {
+                if (found == null && chip.Name == name)
+                {
+                    found = chip;
+                }
+                else
+                {
+                    // The other chips' forms are not needed.
+                    chip.ConfigForm.Dispose();
+                }
+            }
+            return found;
         }
     }
 }
