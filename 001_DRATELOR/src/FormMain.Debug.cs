@@ -246,7 +246,7 @@ namespace DRATELOR
             if (form == null)
             {
                 form = DocFormManager.ShowDocument(e.FilePath);
-                form.OnNewDebuger((AbstractDebuger)sender);
+                form.OnNewDebuger(debugger);
             }
             form.Editor.SetCurrentLine(e.Line);
         }

@@ -14,118 +14,25 @@ using Xunit;
 namespace DRATELOR.Tests
 {
     /// <summary>
-    /// The emulator stand-in under socat at the test App.config's usb-device, and one UI thread
-    /// holding the main window. A watchdog on that thread closes every message box at once (its
-    /// text is kept for the test) and any other dialog left open for 15 s, so a test fails instead
-    /// of hanging; Ui() gives up after 60 s and kills the emulator to free a blocked read.
+    /// The emulator stand-in under socat at the test App.config's usb-device.
     /// </summary>
     public sealed class DebugFixture : IDisposable
     {
-        private const string Link = "/tmp/dratelor-usb-test";
+        private readonly string link = AppSettingsLoader.GetProperty("usb-device");
         private readonly Process socat;
-        private readonly Form marshal;
-        private readonly Dictionary<Form, DateTime> dialogs = new Dictionary<Form, DateTime>();
-
-        /// <summary>The texts of the message boxes closed since the last TakeMessages.</summary>
-        private readonly List<string> messages = new List<string>();
-
-        public FormMain Main { get; private set; }
 
         public DebugFixture()
         {
-            File.Delete(Link);
+            File.Delete(link);
             socat = Process.Start(new ProcessStartInfo("socat",
-                string.Format("PTY,link={0},raw,echo=0 EXEC:\"mono {1}\"", Link, FindBuilt("emulator.exe"))) { UseShellExecute = false });
-            for (int i = 0; i < 100 && !File.Exists(Link); i++)
+                string.Format("PTY,link={0},raw,echo=0 EXEC:\"mono {1}\"", link, FindBuilt("emulator.exe"))) { UseShellExecute = false });
+            for (int i = 0; i < 100 && !File.Exists(link); i++)
             {
                 Thread.Sleep(100);
             }
-
-            Form created = null;
-            var ready = new ManualResetEventSlim();
-            var ui = new Thread(() =>
-            {
-                created = new Form();
-                IntPtr handle = created.Handle;
-                var watchdog = new System.Windows.Forms.Timer { Interval = 200 };
-                watchdog.Tick += (s, e) => CloseDialogs();
-                watchdog.Start();
-                Main = new FormMain();
-                ready.Set();
-                Application.Run();
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.IsBackground = true;
-            ui.Start();
-            ready.Wait();
-            marshal = created;
         }
 
-        private void CloseDialogs()
-        {
-            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-            {
-                if (f.GetType().Name == "MessageBoxForm")
-                {
-                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    lock (messages)
-                    {
-                        messages.Add(text != null ? (string)text.GetValue(f) : f.Text);
-                    }
-                    f.Close();
-                }
-                else if (!dialogs.ContainsKey(f))
-                {
-                    dialogs[f] = DateTime.Now;
-                }
-                else if (DateTime.Now - dialogs[f] > TimeSpan.FromSeconds(15))
-                {
-                    lock (messages)
-                    {
-                        messages.Add("dialog left open: " + f.Text);
-                    }
-                    f.Close();
-                }
-            }
-        }
-
-        /// <summary>Takes the message box texts shown so far.</summary>
-        public List<string> TakeMessages()
-        {
-            lock (messages)
-            {
-                List<string> taken = messages.ToList();
-                messages.Clear();
-                return taken;
-            }
-        }
-
-        /// <summary>
-        /// Runs action on the UI thread; its exception is thrown here, and so is a message box it
-        /// showed.
-        /// </summary>
-        public void Ui(Action action)
-        {
-            Exception error = null;
-            var done = new ManualResetEventSlim();
-            marshal.BeginInvoke(new Action(() =>
-            {
-                try { action(); } catch (Exception e) { error = e; } finally { done.Set(); }
-            }));
-            if (!done.Wait(TimeSpan.FromSeconds(60)))
-            {
-                socat.Kill();
-                done.Wait(TimeSpan.FromSeconds(20));
-                throw new TimeoutException("UI thread blocked; the emulator was stopped");
-            }
-            if (error != null)
-            {
-                throw new Exception(error.Message, error);
-            }
-            Assert.Empty(TakeMessages());
-        }
-
-        /// <summary>A built stand-in: the first file of that name under stubs/.</summary>
+        /// <summary>A built stand-in, e.g. stubs/emulator/bin/Debug/net48/emulator.exe.</summary>
         public static string FindBuilt(string name)
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
@@ -133,19 +40,31 @@ namespace DRATELOR.Tests
             {
                 dir = Path.GetDirectoryName(dir.TrimEnd('/'));
             }
-            return Directory.GetFiles(Path.Combine(dir, "stubs"), name, SearchOption.AllDirectories).First();
+            string bin = Path.Combine(dir, "stubs", Path.GetFileNameWithoutExtension(name), "bin");
+            string path = Directory.Exists(bin) ? Directory.GetFiles(bin, name, SearchOption.AllDirectories).FirstOrDefault() : null;
+            if (path == null)
+            {
+                throw new FileNotFoundException(name + " is not built: build DRATELOR.sln first");
+            }
+            return path;
         }
 
-        public void Dispose()
+        /// <summary>Stops the emulator: a read blocked on it then fails instead of hanging.</summary>
+        public void Stop()
         {
-            UsbHID.Dispose();
             if (!socat.HasExited)
             {
                 socat.Kill();
                 socat.WaitForExit();
             }
             // Killed, socat leaves its link behind; other tests expect no device there.
-            File.Delete(Link);
+            File.Delete(link);
+        }
+
+        public void Dispose()
+        {
+            UsbHID.Dispose();
+            Stop();
         }
     }
 
@@ -163,10 +82,20 @@ namespace DRATELOR.Tests
             "void main(void)\n{\n    count = 0;\n    add();\n    count = 5;\n    count = 6;\n}\n";
 
         private readonly DebugFixture fx;
+        private readonly FormMain main;
+        private readonly System.Windows.Forms.Timer watchdog;
+        private readonly System.Threading.Timer guard;
+        private readonly Dictionary<Form, DateTime> dialogs = new Dictionary<Form, DateTime>();
+        private readonly List<string> messages = new List<string>();
         private readonly string dir;
         private readonly string cFile;
         private DebugUpdateValueEventArgs last;
 
+        /// <summary>
+        /// A main window on the test's thread. Its watchdog, ticking in the modal loops, closes a
+        /// message box at once (keeping its text) and any other dialog left open for 15 s, so a
+        /// test fails instead of hanging; after 60 s the emulator is stopped to end a blocked read.
+        /// </summary>
         public DebugTests(DebugFixture fx)
         {
             this.fx = fx;
@@ -174,24 +103,62 @@ namespace DRATELOR.Tests
             Directory.CreateDirectory(dir);
             cFile = Path.Combine(dir, "main.c");
             File.WriteAllText(cFile, Source);
-            fx.Ui(() => Program.mainForm = fx.Main);
+            main = new FormMain();
+            Program.mainForm = main;
+            watchdog = new System.Windows.Forms.Timer { Interval = 200 };
+            watchdog.Tick += (s, e) => CloseDialogs();
+            watchdog.Start();
+            guard = new System.Threading.Timer(_ => fx.Stop(), null, 60000, Timeout.Infinite);
+        }
+
+        private void CloseDialogs()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired && f.Modal).ToList())
+            {
+                if (f.GetType().Name == "MessageBoxForm")
+                {
+                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    messages.Add(text != null ? (string)text.GetValue(f) : f.Text);
+                    f.Close();
+                }
+                else if (!dialogs.ContainsKey(f))
+                {
+                    dialogs[f] = DateTime.Now;
+                }
+                else if (DateTime.Now - dialogs[f] > TimeSpan.FromSeconds(15))
+                {
+                    messages.Add("dialog left open: " + f.Text);
+                    f.Close();
+                }
+            }
+        }
+
+        /// <summary>Takes the texts of the message boxes shown so far.</summary>
+        private List<string> TakeMessages()
+        {
+            List<string> taken = messages.ToList();
+            messages.Clear();
+            return taken;
         }
 
         public void Dispose()
         {
-            fx.Ui(() =>
+            guard.Dispose();
+            Program.IsDisassemblyDebuger = false;
+            if (main.Debugger != null)
             {
-                Program.IsDisassemblyDebuger = false;
-                if (fx.Main.Debugger != null)
-                {
-                    fx.Main.Debugger.ExitDebug();
-                }
-                if (fx.Main.PrjManager.CurProject != null)
-                {
-                    fx.Main.PrjManager.Close();
-                }
-            });
+                main.Debugger.ExitDebug();
+            }
+            if (main.PrjManager.CurProject != null)
+            {
+                main.PrjManager.Close();
+            }
+            watchdog.Dispose();
+            main.Dispose();
+            Program.mainForm = null;
             Directory.Delete(dir, true);
+            // A message box a test did not expect fails it.
+            Assert.Empty(messages);
         }
 
         /// <summary>
@@ -199,7 +166,6 @@ namespace DRATELOR.Tests
         /// </summary>
         private Project NewProject(AbstractChip chip)
         {
-            FormMain main = fx.Main;
             main.DoNewProject(Path.Combine(dir, "demo.hsprj"));
             main.DoSetChip(main.PrjManager.CurProject, chip);
             main.DoAddFile(cFile);
@@ -219,8 +185,8 @@ namespace DRATELOR.Tests
         private AbstractDebuger Start(AbstractChip chip)
         {
             NewProject(chip);
-            fx.Main.DoStartDebug();
-            AbstractDebuger debugger = fx.Main.Debugger;
+            main.DoStartDebug();
+            AbstractDebuger debugger = main.Debugger;
             Assert.NotNull(debugger);
             debugger.OnUpdatePC += (s, e) => last = e;
             return debugger;
@@ -236,77 +202,65 @@ namespace DRATELOR.Tests
         [Fact]
         public void PiccSession_ResetLandsOnMain_StepsFollowTheSourceLines()
         {
-            fx.Ui(() =>
-            {
-                AbstractDebuger d = Start(new ChipHS2312P());
-                // Start resets: the window for main.c is opened with main's first line current.
-                Assert.Equal(11, fx.Main.DocFormManager.FindDocumentForm(cFile).Editor.CaretLine);
+            AbstractDebuger d = Start(new ChipHS2312P());
+            // Start resets: the window for main.c is opened with main's first line current.
+            Assert.Equal(11, main.DocFormManager.FindDocumentForm(cFile).Editor.CaretLine);
 
-                d.StepOver();
-                AssertAt(12, 5);
-                d.StepOver();                 // 12 calls add: runs over it
-                AssertAt(13, 6);
-                d.RunToLine(cFile, 5);
-                AssertAt(5, 1);
-                d.StepOut();                  // past add's return word (the emulator runs no returns)
-                AssertAt(11, 4);
-                d.Reset();
-                AssertAt(11, 4);
-            });
+            d.StepOver();
+            AssertAt(12, 5);
+            d.StepOver();                 // 12 calls add: runs over it
+            AssertAt(13, 6);
+            d.RunToLine(cFile, 5);
+            AssertAt(5, 1);
+            d.StepOut();                  // past add's return word (the emulator runs no returns)
+            AssertAt(11, 4);
+            d.Reset();
+            AssertAt(11, 4);
         }
 
         [Fact]
         public void PiccRun_StopsAtTheBreakpointToggledInTheEditor()
         {
-            fx.Ui(() =>
-            {
-                AbstractDebuger d = Start(new ChipHS2312P());
-                // Toggled while debugging: BreakpointChanged downloads it.
-                fx.Main.DocFormManager.FindDocumentForm(cFile).Editor.ToggleBreakpoint(14);
-                Assert.Equal(new byte[] { 1, 7, 0 }, Commands.CmdSetBreakpoint.Dat.Take(3));
+            AbstractDebuger d = Start(new ChipHS2312P());
+            // Toggled while debugging: BreakpointChanged downloads it.
+            main.DocFormManager.FindDocumentForm(cFile).Editor.ToggleBreakpoint(14);
+            Assert.Equal(new byte[] { 1, 7, 0 }, Commands.CmdSetBreakpoint.Dat.Take(3));
 
-                d.Run();
-                AssertAt(14, 7);
-            });
+            d.Run();
+            AssertAt(14, 7);
         }
 
         [Fact]
         public void PiccDisassemblyMode_StepsOneWord()
         {
-            fx.Ui(() =>
-            {
-                AbstractDebuger d = Start(new ChipHS2312P());
-                Program.IsDisassemblyDebuger = true;
-                d.Reset();
-                Assert.Equal(Path.Combine(dir, "demo.dis"), last.FilePath);
-                Assert.Equal(0u, last.PCValue);
-                int line = last.Line;
+            AbstractDebuger d = Start(new ChipHS2312P());
+            Program.IsDisassemblyDebuger = true;
+            d.Reset();
+            Assert.Equal(Path.Combine(dir, "demo.dis"), last.FilePath);
+            Assert.Equal(0u, last.PCValue);
+            int line = last.Line;
 
-                d.StepIn();
-                Assert.Equal(1u, last.PCValue);
-                Assert.Equal(line + 1, last.Line);
-            });
+            d.StepIn();
+            Assert.Equal(1u, last.PCValue);
+            Assert.Equal(line + 1, last.Line);
         }
 
         [Fact]
         public void HS16F3211HReset_DownloadsTheBreakpointsAgain()
         {
-            fx.Ui(() =>
-            {
-                NewProject(new ChipHS16F3211H());
-                fx.Main.DocFormManager.ShowDocument(cFile).Editor.ToggleBreakpoint(14);
-                fx.Main.DoStartDebug();
-                AbstractDebuger d = fx.Main.Debugger;
-                d.OnUpdatePC += (s, e) => last = e;
-                // The device forgets the breakpoint; Reset must send it again.
-                Array.Clear(Commands.CmdSetBreakpoint.Dat, 0, Commands.CmdSetBreakpoint.Dat.Length);
-                d.Debuger.OnSetBreakpoint();
+            NewProject(new ChipHS16F3211H());
+            main.DocFormManager.ShowDocument(cFile).Editor.ToggleBreakpoint(14);
+            main.DoStartDebug();
+            AbstractDebuger d = main.Debugger;
+            d.OnUpdatePC += (s, e) => last = e;
+            // The device forgets the breakpoint; Reset must send it again.
+            Array.Clear(Commands.CmdSetBreakpoint.Dat, 0, Commands.CmdSetBreakpoint.Dat.Length);
+            d.Debuger.OnSetBreakpoint();
 
-                d.Reset();
-                Assert.Equal(new byte[] { 1, 7, 0 }, Commands.CmdSetBreakpoint.Dat.Take(3));
-                d.Run();
-                AssertAt(14, 7);
-            });
+            d.Reset();
+            Assert.Equal(new byte[] { 1, 7, 0 }, Commands.CmdSetBreakpoint.Dat.Take(3));
+            d.Run();
+            AssertAt(14, 7);
         }
 
         [Theory]
@@ -314,32 +268,26 @@ namespace DRATELOR.Tests
         [InlineData(typeof(ChipHS23P6612))]
         public void SonixChips_StepOnTheListingLines(Type chipType)
         {
-            fx.Ui(() =>
-            {
-                AbstractDebuger d = Start((AbstractChip)Activator.CreateInstance(chipType));
-                d.Reset();
-                Assert.Equal(Path.Combine(dir, "demo.lst"), last.FilePath);
-                Assert.Equal(0u, last.PCValue);
-                int line = last.Line;
+            AbstractDebuger d = Start((AbstractChip)Activator.CreateInstance(chipType));
+            d.Reset();
+            Assert.Equal(Path.Combine(dir, "demo.lst"), last.FilePath);
+            Assert.Equal(0u, last.PCValue);
+            int line = last.Line;
 
-                d.StepOver();
-                Assert.Equal(1u, last.PCValue);
-                Assert.Equal(line + 1, last.Line);
-            });
+            d.StepOver();
+            Assert.Equal(1u, last.PCValue);
+            Assert.Equal(line + 1, last.Line);
         }
 
         [Fact]
         public void HS23P10_StepsOnTheCLines()
         {
-            fx.Ui(() =>
-            {
-                AbstractDebuger d = Start(new ChipHS23P10());
-                // The start word belongs to no line: reset steps on to the first C line.
-                d.Reset();
-                AssertAt(5, 1);
-                d.StepOver();
-                AssertAt(6, 2);
-            });
+            AbstractDebuger d = Start(new ChipHS23P10());
+            // The start word belongs to no line: reset steps on to the first C line.
+            d.Reset();
+            AssertAt(5, 1);
+            d.StepOver();
+            AssertAt(6, 2);
         }
 
         /// <summary>A chip whose emulator would be of another type than the one connected.</summary>
@@ -356,79 +304,71 @@ namespace DRATELOR.Tests
         [Fact]
         public void StartDebug_RefusesADeviceTypeTheChipDoesNotFit()
         {
-            fx.Ui(() =>
-            {
-                NewProject(new ChipOnOtherDevice());
-                fx.Main.DoStartDebug();
-                Assert.Null(fx.Main.Debugger);
-                Assert.Single(fx.TakeMessages());
-                Assert.False(UsbHID.IsOpen);
-            });
+            NewProject(new ChipOnOtherDevice());
+            main.DoStartDebug();
+            Assert.Null(main.Debugger);
+            Assert.Single(TakeMessages());
+            Assert.False(UsbHID.IsOpen);
         }
 
         [Fact]
         public void RamReaderUpdate_ReachesTheRamWindow()
         {
-            var ram = new FormRamView[1];
-            fx.Ui(() =>
+            AbstractDebuger d = Start(new ChipHS2312P());
+            using (FormRamView ram = new FormRamView())
             {
-                AbstractDebuger d = Start(new ChipHS2312P());
-                ram[0] = new FormRamView();
-                ram[0].Show();
-                ram[0].SetDebuger(d);
+                ram.Show();
+                ram.SetDebuger(d);
                 // The view ends with the chip's RAM area 0x20..0x5F, the only part shown.
-                Assert.Equal(0x60, ram[0].HexView.Data.Length);
-                Assert.Equal(new uint[] { 0, 1, 1 }, new[] { 0x1F, 0x20, 0x5F }.Select(a => ram[0].HexView.DataMask[a]));
-                ram[0].HexView.Data = Enumerable.Repeat(0xA5u, ram[0].HexView.Data.Length).ToArray();
+                Assert.Equal(0x60, ram.HexView.Data.Length);
+                Assert.Equal(new uint[] { 0, 1, 1 }, new[] { 0x1F, 0x20, 0x5F }.Select(a => ram.HexView.DataMask[a]));
+                // The reset's read round may still be on its way; then a round of our own.
+                WaitForNewData(ram, ram.HexView.Data);
+                uint[] marked = Enumerable.Repeat(0xA5u, ram.HexView.Data.Length).ToArray();
+                ram.HexView.Data = marked;
                 d.Debuger.UpdateValues(false);
-            });
 
-            // The round runs on the reader thread and reaches the window through BeginInvoke.
-            uint value = 0xA5;
-            for (int i = 0; i < 50 && value == 0xA5; i++)
-            {
-                Thread.Sleep(100);
-                fx.Ui(() => value = ram[0].HexView.Data[0x20]);
+                // The round runs on the reader thread and reaches the window through BeginInvoke.
+                WaitForNewData(ram, marked);
+                Assert.Equal(0u, ram.HexView.Data[0x20]);        // the emulator's RAM
+                Assert.Equal(0xA5u, ram.HexView.OldData[0x20]);  // shown red: changed
             }
-            fx.Ui(() =>
+        }
+
+        private static void WaitForNewData(FormRamView ram, uint[] data)
+        {
+            for (int i = 0; i < 20 && ram.HexView.Data == data; i++)
             {
-                Assert.Equal(0u, ram[0].HexView.Data[0x20]);        // the emulator's RAM
-                Assert.Equal(0xA5u, ram[0].HexView.OldData[0x20]);  // shown red: changed
-                ram[0].Dispose();
-            });
+                Thread.Sleep(50);
+                Application.DoEvents();
+            }
         }
 
         [Fact]
         public void ExitDebug_ReleasesTheDevice()
         {
-            fx.Ui(() =>
-            {
-                AbstractDebuger d = Start(new ChipHS2312P());
-                Assert.True(UsbHID.IsOpen);
-                d.ExitDebug();
-                Assert.False(UsbHID.IsOpen);
-                Assert.False(d.Debugging);
-                Assert.Null(fx.Main.Debugger);
-            });
+            AbstractDebuger d = Start(new ChipHS2312P());
+            Assert.True(UsbHID.IsOpen);
+            d.ExitDebug();
+            Assert.False(UsbHID.IsOpen);
+            Assert.False(d.Debugging);
+            Assert.Null(main.Debugger);
         }
 
         [Fact]
         public void SendForAck_NGAnswer_RaisesTheUsbErrMsgText()
         {
-            fx.Ui(() =>
+            UsbHID.Open();
+            try
             {
-                UsbHID.Open();
-                try
-                {
-                    // The emulator answers a command it doesn't know with NG, error id 1.
-                    Exception e = Assert.Throws<Exception>(() => Commands.CmdReadCode.SendForAck());
-                    Assert.Equal("Unknown command", e.Message);
-                }
-                finally
-                {
-                    UsbHID.Dispose();
-                }
-            });
+                // The emulator answers a command it doesn't know with NG, error id 1.
+                Exception e = Assert.Throws<Exception>(() => Commands.CmdReadCode.SendForAck());
+                Assert.Equal("Unknown command", e.Message);
+            }
+            finally
+            {
+                UsbHID.Dispose();
+            }
         }
     }
 }
