@@ -256,15 +256,15 @@ namespace DebugService
 			int lineNum = 0;
 			while ((strTXT = sr.ReadLine()) != null)
 			{
+				lineNum++;
 				// IndexOf > 0 means the marker must not start the line; the inner loop then reads
 				// to end of file, so the outer loop ends with it.
 				if (strTXT.IndexOf("begin disassembly code") > 0)
 				{
 					while ((strTXT = sr.ReadLine()) != null)
 					{
-						// Counted for every line after the marker, matched or not, so LineNum is
-						// the line offset from the marker line, e.g. the third line after it gets
-						// 3.
+						// Counted for every line, matched or not, so LineNum is the row's line in
+						// the listing file.
 						lineNum++;
 						strTXT = strTXT.Replace('\t', ' ');
 						Match m = Regex.Match(strTXT, pat);

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 
 namespace DebugService
@@ -32,7 +31,6 @@ namespace DebugService
 			string disFile = PrepareDisassemblyFile();
 			server = new DebugAsmServerSn8c();
 			server.GenerateDebugLineList(disFile);
-			ToFileLines(disFile);
 			if (ramReader == null)
 			{
 				ramReader = new DataReader();
@@ -41,31 +39,6 @@ namespace DebugService
 				ramReader.CmdAckOK = CmdAckOK;
 				ramReader.ReadDataCommandList = ReadDataCommandList;
 				ramReader.Name = "DisassemblyDebuger";
-			}
-		}
-
-		/// <summary>
-		/// The server numbers the rows from the marker line; adds the marker's own line number, so
-		/// each address maps to its line in the file.
-		/// </summary>
-		private void ToFileLines(string disFile)
-		{
-			string[] lines = File.ReadAllLines(disFile);
-			int markerLine = Array.FindIndex(lines, l => l.IndexOf("begin disassembly code") > 0) + 1;
-			foreach (AsmListFileLineItem item in server.ListFileLineList)
-			{
-				item.LineNum += markerLine;
-			}
-			foreach (AsmAddrItem item in server.AddrMap.Values)
-			{
-				item.LineNum += markerLine;
-			}
-			foreach (AsmFileItem file in server.FileMap.Values)
-			{
-				foreach (AsmLineItem line in file.LineList)
-				{
-					line.LineNum += markerLine;
-				}
 			}
 		}
 

@@ -108,17 +108,17 @@ namespace DRATELOR.Tests
         }
 
         [Fact]
-        public void DebugerSn8c_MapsTheDisassemblySectionToLinesAfterTheMarker()
+        public void DebugerSn8c_MapsTheDisassemblyRowsToTheirListingLines()
         {
             Sn8cDebuger sn8c = Start(new Sn8cDebuger());
 
-            // Rows count from the marker line, blank lines included; the file is the listing.
-            Assert.Equal(1, sn8c.GetPCLineNum(0));
-            Assert.Equal(4, sn8c.GetPCLineNum(2));
+            // Each row maps to its own line of the listing, blank lines included.
+            Assert.Equal(10, sn8c.GetPCLineNum(0));
+            Assert.Equal(13, sn8c.GetPCLineNum(2));
             Assert.Equal(Lst, sn8c.GetPCFile(1));
             // The source rows before the marker are not read.
             Assert.Equal(-1, sn8c.GetPCLineNum(4));
-            Assert.Equal(new uint[] { 2 }, sn8c.GetBreakpointAddrs(Bps(Lst, 4, Lst, 3, FileA, 8)));
+            Assert.Equal(new uint[] { 2 }, sn8c.GetBreakpointAddrs(Bps(Lst, 13, Lst, 12, FileA, 8)));
         }
 
         [Fact]
