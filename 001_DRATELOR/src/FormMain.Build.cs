@@ -24,7 +24,8 @@ namespace DRATELOR
             CompileManager.OnCompileManagerMessage += (s, e) => MessageInfo.ShowOutputString(e.Message);
 
             ToolStripMenuItem menuBuild = new ToolStripMenuItem("&Build");
-            menu.Items.Add(menuBuild);
+            // After File and Project.
+            menu.Items.Insert(2, menuBuild);
             ToolStripMenuItem menuCompile = new ToolStripMenuItem("&Compile", null, (s, e) => DoCompile());
             menuCompile.ShortcutKeys = Keys.F7;
             menuBuild.DropDownItems.Add(menuCompile);
