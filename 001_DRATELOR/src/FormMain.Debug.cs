@@ -29,14 +29,6 @@ namespace DRATELOR
         private FormRamView ramView;
         private FormSfrView sfrView;
 
-        /// <summary>
-        /// The debugger of the running session, null when none runs.
-        /// </summary>
-        public AbstractDebuger Debugger
-        {
-            get { return debugger; }
-        }
-
         partial void InitDebugMenu(MenuStrip menu)
         {
             ToolStripMenuItem menuDebug = new ToolStripMenuItem("&Debug");

@@ -133,6 +133,12 @@ namespace DRATELOR.Tests
             }
         }
 
+        /// <summary>The main window's running session, null when none runs.</summary>
+        private AbstractDebuger Debugger
+        {
+            get { return (AbstractDebuger)typeof(FormMain).GetField("debugger", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main); }
+        }
+
         /// <summary>Takes the texts of the message boxes shown so far.</summary>
         private List<string> TakeMessages()
         {
@@ -145,9 +151,9 @@ namespace DRATELOR.Tests
         {
             guard.Dispose();
             Program.IsDisassemblyDebuger = false;
-            if (main.Debugger != null)
+            if (Debugger != null)
             {
-                main.Debugger.ExitDebug();
+                Debugger.ExitDebug();
             }
             if (main.PrjManager.CurProject != null)
             {
@@ -186,7 +192,7 @@ namespace DRATELOR.Tests
         {
             NewProject(chip);
             main.DoStartDebug();
-            AbstractDebuger debugger = main.Debugger;
+            AbstractDebuger debugger = Debugger;
             Assert.NotNull(debugger);
             debugger.OnUpdatePC += (s, e) => last = e;
             return debugger;
@@ -251,7 +257,7 @@ namespace DRATELOR.Tests
             NewProject(new ChipHS16F3211H());
             main.DocFormManager.ShowDocument(cFile).Editor.ToggleBreakpoint(14);
             main.DoStartDebug();
-            AbstractDebuger d = main.Debugger;
+            AbstractDebuger d = Debugger;
             d.OnUpdatePC += (s, e) => last = e;
             // The device forgets the breakpoint; Reset must send it again.
             Array.Clear(Commands.CmdSetBreakpoint.Dat, 0, Commands.CmdSetBreakpoint.Dat.Length);
@@ -306,7 +312,7 @@ namespace DRATELOR.Tests
         {
             NewProject(new ChipOnOtherDevice());
             main.DoStartDebug();
-            Assert.Null(main.Debugger);
+            Assert.Null(Debugger);
             Assert.Single(TakeMessages());
             Assert.False(UsbHID.IsOpen);
         }
@@ -352,7 +358,7 @@ namespace DRATELOR.Tests
             d.ExitDebug();
             Assert.False(UsbHID.IsOpen);
             Assert.False(d.Debugging);
-            Assert.Null(main.Debugger);
+            Assert.Null(Debugger);
         }
 
         [Fact]
