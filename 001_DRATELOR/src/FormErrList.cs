@@ -37,6 +37,14 @@ namespace DRATELOR
             listViewErr.Items.Add(msg);
         }
 
+        /// <summary>
+        /// Empties the list before a new compile.
+        /// </summary>
+        public void ClearResults()
+        {
+            listViewErr.Items.Clear();
+        }
+
         private void listViewErr_OnMouseLeftDown(object sender, MouseEventArgs e)
         {
             ListViewItem item = listViewErr.GetItemAt(e.X, e.Y);

@@ -175,8 +175,8 @@ namespace DRATELOR
         }
 
         /// <summary>
-        /// Sends the breakpoints of the project's open editors (and of the disassembly window,
-        /// which this program has not, so none) to the device: count, then 2-byte LE addresses.
+        /// Sends the breakpoints of the project's open editors and of the disassembly window to the
+        /// device: count, then 2-byte LE addresses.
         /// </summary>
         public void DoDownloadBreakpoints()
         {
@@ -190,7 +190,20 @@ namespace DRATELOR
             {
                 srcList.Add(new Breakpoint { FilePath = info.FilePath, LineNum = info.LineNum });
             }
+            // The disassembly window is the open window of the disassembly debugger's file (the .dis
+            // it writes or the .lst it reads); that debugger drops the breakpoints of other files.
             List<Breakpoint> disList = new List<Breakpoint>();
+            foreach (Form child in this.MdiChildren)
+            {
+                FormDocument form = child as FormDocument;
+                if (form != null && form.FilePath != null)
+                {
+                    foreach (int line in form.Editor.GetAllBreakpoints())
+                    {
+                        disList.Add(new Breakpoint { FilePath = form.FilePath, LineNum = line });
+                    }
+                }
+            }
 
             List<uint> addrs = debugger.GetBreakpointAddrs(srcList, disList);
 

@@ -107,6 +107,7 @@ namespace DRATELOR
             InitDebugMenu(menuMain);
 
             this.Activated += (s, e) => DocFormManager.CheckReload();
+            this.FormClosing += (s, e) => { if (!e.Cancel) PrjManager.Close(); };
             this.Shown += FormMain_Shown;
         }
 

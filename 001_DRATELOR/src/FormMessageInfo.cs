@@ -29,6 +29,10 @@ namespace DRATELOR
         }
         FormDebug _frmDebug = new FormDebug();
         FormErrList _frmErrList = new FormErrList();
+        public FormErrList FrmErrList
+        {
+            get { return _frmErrList; }
+        }
 
         public FormMessageInfo(FormMain p, string title)
         {

@@ -110,7 +110,7 @@ namespace DRATELOR
         {
             foreach (Tuple<ZListTreeViewItem, Sfr> row in rows)
             {
-                uint value = values[(int)row.Item2.Addr];
+                uint value = values[row.Item2.ReadAddr];
                 row.Item1.SubItems[2].Text = string.Format("{0:X2}", value);
                 for (int i = 0; i < row.Item2.Bits.Count; i++)
                 {

@@ -51,7 +51,7 @@ namespace DRATELOR
         }
 
         /// <summary>
-        /// Closes the editors of the project's files and the project.
+        /// Saves the project as Save does, then closes the editors of its files and the project.
         /// </summary>
         public void Close()
         {
@@ -59,6 +59,7 @@ namespace DRATELOR
             {
                 return;
             }
+            Save();
             foreach (HsDocument doc in CurProject.GetFiles(null))
             {
                 doc.Close();

@@ -126,6 +126,11 @@ namespace DRATELOR.Tests
             Assert.Contains(directive.Substring(directive.IndexOf(' ') + 1), ErrorRows[0].Text);
             Assert.Equal(new[] { 3 }, Marks(form.Editor, marks));
             Assert.EndsWith(success ? "Compile succeeded." : "Compile failed.", OutputText.TrimEnd());
+
+            // The next compile starts with an empty list.
+            form.Editor.Text = "void main(void)\n{\n}\n";
+            Assert.True(main.DoCompile());
+            Assert.Empty(ErrorRows);
         }
 
         [Fact]

@@ -272,7 +272,7 @@ namespace DRATELOR.Tests
         [Theory]
         [InlineData(typeof(ChipHS23P6516))]
         [InlineData(typeof(ChipHS23P6612))]
-        public void SonixChips_StepOnTheListingLines(Type chipType)
+        public void SonixChips_StepAndStopAtBreakpointsOnTheListingLines(Type chipType)
         {
             AbstractDebuger d = Start((AbstractChip)Activator.CreateInstance(chipType));
             d.Reset();
@@ -283,6 +283,13 @@ namespace DRATELOR.Tests
             d.StepOver();
             Assert.Equal(1u, last.PCValue);
             Assert.Equal(line + 1, last.Line);
+
+            // A breakpoint on the listing row of address 0003, in the window showing the PC.
+            FormDocument listing = main.DocFormManager.FindDocumentForm(last.FilePath);
+            listing.Editor.ToggleBreakpoint(line + 3);
+            d.Run();
+            Assert.Equal(3u, last.PCValue);
+            Assert.Equal(line + 3, listing.Editor.CaretLine);
         }
 
         [Fact]

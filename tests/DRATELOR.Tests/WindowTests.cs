@@ -253,9 +253,9 @@ namespace DRATELOR.Tests
         }
 
         [Fact]
-        public void DoSetChip_SetsTheChipAndItsDefaultConfigWords()
+        public void DoSetChip_SetsTheChipAndItsDefaultConfigWords_ClosingTheProjectSavesThem()
         {
-            Project project = NewProject();
+            Project project = NewProject(WriteFile("main.c", "int x;\n"));
             project.ConfigValues = new uint[] { 0xFFFF };
             AbstractChip chip = AbstractChip.GetAllChips().First(c => c.Name == "HS16F3211H");
 
@@ -263,6 +263,16 @@ namespace DRATELOR.Tests
 
             Assert.Same(chip, project.CurChip);
             Assert.Equal(chip.ConfigForm.GetConfigWordValues(), project.ConfigValues);
+
+            // Another project closes this one: its chip, words, files and open edits are saved.
+            string cFile = project.GetFiles(null).Single().Path;
+            main.DocFormManager.ShowDocument(cFile).Editor.Text = "int y;\n";
+            main.DoNewProject(Path.Combine(dir, "other", "other.hsprj"));
+            Project saved = Project.Load(project.ProjectPath);
+            Assert.Equal("HS16F3211H", saved.CurChip.Name);
+            Assert.Equal(project.ConfigValues, saved.ConfigValues);
+            Assert.Equal(new[] { cFile }, saved.GetFiles(null).Select(f => f.Path));
+            Assert.Equal("int y;\n", File.ReadAllText(cFile));
         }
 
         [Theory]
