@@ -49,8 +49,8 @@ namespace DRATELOR
 
         /// <summary>
         /// Compiles the open project (nothing happens when none is open). The compiler's lines go to
-        /// the Output page, its error and warning lines also to the emptied error list and as marks
-        /// into the file's editor. Returns CompileManager.Success: the compiler ran, every command succeeded
+        /// the Output page, its error and warning lines also to the error list and as marks into the
+        /// file's editor. Returns CompileManager.Success: the compiler ran, every command succeeded
         /// and no error line was printed.
         /// </summary>
         public bool DoCompile()
