@@ -72,6 +72,8 @@ namespace DRATELOR
                 // released last.
                 this.OnDebugExiting();
                 this.DisassemblyDebuger.OnExitDebug();
+                this.DisassemblyDebuger.OnUpdatePC -= new EventHandler<DebugUpdateValueEventArgs>(this.Debuger_OnUpdatePC);
+                this.DisassemblyDebuger.OnUpdateValue -= new EventHandler<EventArgs>(this.Debuger_OnUpdateValue);
                 this.Debugging = false;
                 Console.WriteLine("Device offline");
                 if (this.OnDebugExit != null)

@@ -20,7 +20,7 @@ namespace DRATELOR
 
         /// <summary>
         /// Everything must be assigned before OnStartDebug is called. The handlers are subscribed
-        /// on every start; ExitDebug does not unsubscribe them.
+        /// on every start; ExitDebug unsubscribes them.
         /// </summary>
         protected override void OnDebugStarting()
         {
@@ -69,6 +69,8 @@ namespace DRATELOR
             {
                 OnDebugExiting();
                 DisassemblyDebuger.OnExitDebug();
+                DisassemblyDebuger.OnUpdatePC -= Debuger_OnUpdatePC;
+                DisassemblyDebuger.OnUpdateValue -= Debuger_OnUpdateValue;
                 Debugging = false;
                 Console.WriteLine("Device offline");
                 OnDebugExit?.Invoke(this, new DebugService.DebugEventArgs());

@@ -41,11 +41,10 @@ namespace DRATELOR
                 // folders map to one project path.
                 string prjCachedPath = Path.Combine(DiskDirectory, Path.GetFileName(path));
                 // The compare ignores case so a file already inside the project folder is not
-                // copied onto itself.
-                if (path.ToLower() != prjCachedPath.ToLower())
+                // copied onto itself; nor is one whose name the folder already holds, so the
+                // duplicate check below can show its message.
+                if (path.ToLower() != prjCachedPath.ToLower() && !File.Exists(prjCachedPath))
                 {
-                    // File.Copy throws if the target already exists, which happens before the
-                    // duplicate check below can show its message.
                     File.Copy(path, prjCachedPath);
                 }
                 path = prjCachedPath;

@@ -83,9 +83,10 @@ namespace DRATELOR
         private void FormOutput_FormClosing(object sender, FormClosingEventArgs e)
         {
             this.Hide();
-            // Cancelling the close keeps this instance alive, so later calls to ShowWindow and the
-            // Add methods can show it again instead of using a disposed form.
-            e.Cancel = true;
+            // Cancelling the user's close keeps this instance alive, so later calls to ShowWindow
+            // and the Add methods can show it again instead of using a disposed form; the owner's
+            // or the application's close goes ahead.
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
         }
 
         /// <summary>

@@ -151,9 +151,8 @@ namespace DebugService
 			if ((curValue & CallInst.MaskValue) == CallInst.Value)
 			{
 				uint destPC = (uint)CurrentPC + 1;
-				// Compares against MaxRomSize itself, so destPC equal to MaxRomSize passes
-				// unchanged.
-				if (destPC > MaxRomSize)
+				// destPC equal to MaxRomSize is past the last word, so it wraps too.
+				if (destPC >= MaxRomSize)
 				{
 					DebugServiceGlobal.WarningOutput("PC Value Overflow,will set to 0");
 					destPC = 0;
@@ -194,6 +193,7 @@ namespace DebugService
 			form.Debuger = this;
 			form.ramReader = this.ramReader;
 			form.ShowDialog();
+			form.Dispose();
 			UpdateValue(true);
 		}
 		protected internal virtual void RunToNextKnowPosition()
@@ -225,8 +225,8 @@ namespace DebugService
 					CmdRunToAddr.Dat[1] = (byte)((addr >> 8) & 0xFF);
 					CmdRunToAddr.SendForAck();
 					WaitStop();
-					UpdateValue(true);
 				}
+				UpdateValue(true);
 			}
 			else
 			{
@@ -259,6 +259,7 @@ namespace DebugService
 			formQueryMachineState.CmdPause = CmdPause;
 			formQueryMachineState.CmdQueryState = CmdQueryState;
 			formQueryMachineState.ShowDialog();
+			formQueryMachineState.Dispose();
 			CurrentPC = GetPC();
 		}
 		protected internal virtual void UpdateValue(bool updatePC)

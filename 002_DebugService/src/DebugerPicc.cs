@@ -180,8 +180,8 @@ namespace DebugService {
 						// instead of single-stepped.
 						if ((server.MachCodes[romAddrList[i]] & CallInst.MaskValue) == CallInst.Value) {
 							uint target = CurrentPC + 1;
-							// A target past MaxRomSize wraps to 0.
-							if (target > MaxRomSize) { target = 0; }
+							// A target at or past MaxRomSize wraps to 0.
+							if (target >= MaxRomSize) { target = 0; }
 							// The chip takes a 16-bit address, low byte first: 0x01A3 gives
 							// Dat[0]=0xA3 and Dat[1]=0x01.
 							CmdRunToAddr.Dat[0] = (byte)(target & 0xFF);
@@ -226,15 +226,16 @@ namespace DebugService {
 					DebugServiceGlobal.DebugOutput(function.ToString());
 					if (function.RomAddrList.Count > 0) {
 						// The last address listed for the function is taken as its exit. The chip
-						// runs there and then steps once more. A function with no addresses sends
-						// nothing and only refreshes the display.
+						// runs there and, once stopped, steps once more. A function with no
+						// addresses sends nothing and only refreshes the display.
 						uint target = function.RomAddrList[function.RomAddrList.Count - 1];
 						DebugServiceGlobal.DebugOutput(String.Format("StepOut:Exit Addr:[{0:X4}]", target));
 						CmdRunToAddr.Dat[0] = (byte)(target & 0xFF);
 						CmdRunToAddr.Dat[1] = (byte)((target >> 8) & 0xFF);
 						CmdRunToAddr.SendForAck();
-						CmdStep.SendForAck();
 						WaitStop();
+						CmdStep.SendForAck();
+						CurrentPC = GetPC();
 					}
 				} else {
 					DebugServiceGlobal.WarningOutput(String.Format("FUNC:[{0}] NOT FOUND IN TABLE", romAddrItem.FunctionName));
@@ -264,8 +265,8 @@ namespace DebugService {
 			if (server.CfileDictionary.ContainsKey(filePath) && server.CfileDictionary[filePath].LinesDictionary.ContainsKey(lineNum)) {
 				LineItem line = server.CfileDictionary[filePath].LinesDictionary[lineNum];
 				// Runs to the line's first address. If the PC already sits on one of the line's
-				// addresses, or the line has no code, nothing is sent and the method returns. An
-				// unknown file or line throws instead.
+				// addresses, or the line has no code, nothing is sent and only the display is
+				// refreshed. An unknown file or line throws instead.
 				if (line.RomAddrList.Count > 0 && !line.RomAddrList.Contains(CurrentPC)) {
 					uint target = line.RomAddrList[0];
 					DebugServiceGlobal.DebugOutput(String.Format("Target Addr:{0:X4}",target));
@@ -276,6 +277,7 @@ namespace DebugService {
 					UpdateValue(true);
 					return;
 				}
+				UpdateValue(true);
 			} else {
 				DebugServiceGlobal.WarningOutput(String.Format("PC VALUE:[{0:X4}] NOT FOUND IN TABLE,File {1},Line:{2}",
 					CurrentPC, filePath, lineNum));
@@ -313,6 +315,7 @@ namespace DebugService {
 			formQueryMachineState.CmdPause = CmdPause;
 			formQueryMachineState.CmdQueryState = CmdQueryState;
 			formQueryMachineState.ShowDialog();
+			formQueryMachineState.Dispose();
 			CurrentPC = GetPC();
 		}
 

@@ -21,6 +21,7 @@ namespace DebugService {
 			fromDownLoadCode.CmdDownload = CmdDownload;
 			fromDownLoadCode.DataCmdList = DataCmdList;
 			fromDownLoadCode.ShowDialog();
+			fromDownLoadCode.Dispose();
 			return fromDownLoadCode.DownSuccess;
 		}
 	}

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace DebugService
@@ -49,8 +50,10 @@ namespace DebugService
 			progressBar1.Maximum=50;
 			this.closeWindow=false;
 			// The step-out runs off the UI thread so the dialog stays responsive and Stop can be
-			// clicked.
+			// clicked; a command that fails there is shown here and closes the dialog.
 			Task task=new Task(OnStepOut);
+			task.ContinueWith(t=>{MessageBox.Show(t.Exception.InnerException.Message,"Error",MessageBoxButtons.OK,MessageBoxIcon.Error);this.Close();},
+				CancellationToken.None,TaskContinuationOptions.OnlyOnFaulted,TaskScheduler.FromCurrentSynchronizationContext());
 			task.Start();
 		}
 		/// <summary>
@@ -73,7 +76,7 @@ namespace DebugService
 					// Run to the instruction after the call so the called routine executes at full
 					// speed.
 					UInt32 pc=Debuger.CurrentPC+1;
-					if(pc>Debuger.MaxRomSize)
+					if(pc>=Debuger.MaxRomSize)
 					{
 						DebugServiceGlobal.WarningOutput("PC Value Overflow,will set to 0");
 						pc=0;
@@ -106,7 +109,7 @@ namespace DebugService
 								else if(Debuger.CmdQueryState.ReadBuf[5]==2)
 								{
 									DebugServiceGlobal.InfoOutput("Query state:Machine is sleeping");
-									this.label1.Text="Sleeping";
+									this.Invoke(new MethodInvoker(()=>this.label1.Text="Sleeping"));
 								}
 								else if(Debuger.CmdQueryState.ReadBuf[5]==0)
 								{
@@ -119,7 +122,8 @@ namespace DebugService
 						catch(Exception e)
 						{
 							MessageBox.Show(e.Message,"Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
-							this.Close();
+							this.Invoke(new MethodInvoker(this.Close));
+							return;
 						}
 					}
 					Debuger.CurrentPC=GetPC();
@@ -156,7 +160,7 @@ namespace DebugService
 				}
 				UpdateUI(0);
 			}
-			this.Close();
+			this.Invoke(new MethodInvoker(this.Close));
 		}
 		/// <summary>
 		/// Blocks the worker in a modal dialog that polls the target state, then re-reads the PC.

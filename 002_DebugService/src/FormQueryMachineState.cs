@@ -78,8 +78,9 @@ namespace DebugService {
 		}
 
 		private void FormQueryMachineState_FormClosed(object sender, FormClosedEventArgs e) {
-			// Detaches the tick handler so no query runs after closing.
+			// Detaches the tick handler and releases the timer so no query runs after closing.
 			queryTimer.Tick -= QueryTimer_Tick;
+			queryTimer.Dispose();
 		}
 
 		protected override void Dispose(bool disposing) {

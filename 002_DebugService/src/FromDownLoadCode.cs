@@ -47,8 +47,8 @@ namespace DebugService
 				// nothing.
 				if(value==1)
 				{
-					this.progressBar1.Value=count;
 					count++;
+					this.progressBar1.Value=count;
 				}
 				else if(value==2)
 					this.Close();

@@ -431,11 +431,11 @@ namespace ZGuiLib
             _vScrollBar.Maximum = (int)Math.Round((LineCount + visableItemCount) * LineHeight);
 
             // 显示水平滚动条
-            if (rcFirstAddrRect.Width + rcFirstAddrRect.Width + rcFirstDataRect.Width + rcFirstTextRect.Width > _rcClient.Width)
+            if (rcFirstAddrRect.Width + rcFirstDataRect.Width + (int)textLength + rcFirstTextRect.Width > _rcClient.Width)
             {
                 _hScrollBar.Visible = true;
                 _hScrollBar.LargeChange = (_rcClient.Width);
-                _hScrollBar.Maximum = rcFirstAddrRect.Width + rcFirstAddrRect.Width + rcFirstDataRect.Width + rcFirstTextRect.Width;
+                _hScrollBar.Maximum = rcFirstAddrRect.Width + rcFirstDataRect.Width + (int)textLength + rcFirstTextRect.Width;
             }
             else
             {

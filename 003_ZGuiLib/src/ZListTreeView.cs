@@ -111,7 +111,7 @@ namespace ZGuiLib
 
             Rectangle rect = e.Bounds;
             Graphics g = e.Graphics;
-            g.FillRectangle(new SolidBrush(System.Drawing.SystemColors.ButtonFace), rect);
+            g.FillRectangle(System.Drawing.SystemBrushes.ButtonFace, rect);
             ColumnHeader ch = Columns[e.ColumnIndex];
                 if (e.State == ListViewItemStates.Selected)
                 {
@@ -122,8 +122,8 @@ namespace ZGuiLib
                 {
                     ZDrawHelper.DrawRectRaised2(g, rect);
                 }
-                g.DrawString(ch.Text, Font, new SolidBrush(Color.Black), rect, sf);
-            
+                g.DrawString(ch.Text, Font, Brushes.Black, rect, sf);
+                sf.Dispose();
         }
 
         int _dirPlusVLineMargin = 0;  // 最后一个加减号的水平放置线条长度
@@ -225,8 +225,7 @@ namespace ZGuiLib
                         g.DrawLine(_linePen, P6, P8);//向上回溯的垂线
 
                         // The line only continues below when a later sibling exists; NextItem is
-                        // set by AddItem alone, so children inserted by expanding a node have no
-                        // NextItem unless it is set elsewhere.
+                        // set by AddItem for top items and by ExpandItem for children.
                         if (subItemParent.NextItem != null)
                         {
                             e.Graphics.DrawLine(_linePen, P7, P9);
@@ -285,14 +284,15 @@ namespace ZGuiLib
                 if ((e.ItemState & ListViewItemStates.Selected) != 0)
                 {
                     g.FillRectangle(Brushes.Black, textBounds);
-                    g.DrawString(subItem.Text, Font, new SolidBrush(Color.White), textBounds, sf);
+                    g.DrawString(subItem.Text, Font, Brushes.White, textBounds, sf);
                 }
                 else
                 {
                     g.FillRectangle(Brushes.White, textBounds);
-                    g.DrawString(subItem.Text, Font, new SolidBrush(Color.Black), textBounds, sf);
+                    g.DrawString(subItem.Text, Font, Brushes.Black, textBounds, sf);
                 }
-                
+                sf.Dispose();
+
                 if (ShowIntervalLine == true)
                 {
                     // The separator in column 0 starts at x = 0, so it also covers the indentation
@@ -313,13 +313,14 @@ namespace ZGuiLib
                 if ((e.ItemState & ListViewItemStates.Selected) != 0)
                 {
                     g.FillRectangle(Brushes.Black, textBounds);
-                    g.DrawString(subItem.Text, Font, new SolidBrush(Color.White), textBounds, sf);
+                    g.DrawString(subItem.Text, Font, Brushes.White, textBounds, sf);
                 }
                 else
                 {
                     g.FillRectangle(Brushes.White, textBounds);
-                    g.DrawString(subItem.Text, Font, new SolidBrush(Color.Black), textBounds, sf);
+                    g.DrawString(subItem.Text, Font, Brushes.Black, textBounds, sf);
                 }
+                sf.Dispose();
 
                 if (ShowIntervalLine == true)
                 {
@@ -357,12 +358,14 @@ namespace ZGuiLib
         // 鼠标移动响应函数
         protected override void OnMouseMove(MouseEventArgs e)
         {
+            base.OnMouseMove(e);
             Invalidate();
         } // OnMouseMove
 
         // 鼠标响应响应函数
         protected override void OnMouseHover(EventArgs e)
         {
+            base.OnMouseHover(e);
 
             Invalidate();
 
@@ -417,23 +420,24 @@ namespace ZGuiLib
         {
             if (ltvt.Items.Count > 0)
             {
-                // Children go straight after the parent. Expanded grandchildren are inserted first
-                // at the same index and then pushed down, so they end up below their own parent.
+                // Children go straight after the parent. An expanded child is in the list before its
+                // own children are inserted below it, and the next child goes after them.
                 int ltvIndex = ltvt.Index + 1;
                 for (int i = 0; i < ltvt.Items.Count; i++)
                 {
                     ZListTreeViewItem item = ltvt.Items[i];
-                    if (item.Expanded)
-                    {
-                        // Nested expansion only works if the child is not already in the list; an
-                        // Expanded flag set before insertion makes children appear early in the
-                        // order.
-                        ExpandItem(item);
-                    }
+                    // A child links to its next sibling, so its connector line continues down.
+                    item.NextItem = i + 1 < ltvt.Items.Count ? ltvt.Items[i + 1] : null;
 
                     // 当创建了子项目却没有初始化EENTY相关的集合的时候这个函数会提示NULL异常
                     Items.Insert(ltvIndex, ltvt.Items[i]);// 在指定位置插入子项目
                     ltvIndex++;
+                    if (item.Expanded)
+                    {
+                        int count = Items.Count;
+                        ExpandItem(item);
+                        ltvIndex += Items.Count - count;
+                    }
                 }
             }
             ltvt.Expanded = true;
@@ -480,15 +484,15 @@ namespace ZGuiLib
                 int lastColumnID = Columns.Count - 1;
                 int lastColumnWidth = Columns[lastColumnID].Width;
 
-                // The item picked is the one whose index equals the last column index, so with
-                // fewer items than columns no resizing happens.
-                if (Items.Count > lastColumnID)
+                // Any row gives the row bounds, so the first one is taken; with no items no
+                // resizing happens.
+                if (Items.Count > 0)
                 {
-                    if (Items[lastColumnID].SubItems.Count > 0)
+                    if (Items[0].SubItems.Count > 0)
                     {
                         // The last column grows by the space left right of row bounds; the 6 px
                         // cut keeps it from triggering a horizontal scroll bar.
-                        lastColumnWidth = lastColumnWidth + (Width - Items[lastColumnID].SubItems[0].Bounds.Right);
+                        lastColumnWidth = lastColumnWidth + (Width - Items[0].SubItems[0].Bounds.Right);
                     }
 
                     Columns[lastColumnID].Width = lastColumnWidth - 6; // 补偿不完全
@@ -499,8 +503,8 @@ namespace ZGuiLib
         Pen _linePen = new Pen(Color.Black);
 
         /// <summary>
-        /// Items added with AddItem are linked in add order regardless of level; the link is used
-        /// only to decide whether vertical connector lines continue down.
+        /// Items added with AddItem are linked in add order to the last one of their level; the
+        /// link is used only to decide whether vertical connector lines continue down.
         /// </summary>
         ZListTreeViewItem _prevItem = null; // 上一级
 
@@ -510,9 +514,14 @@ namespace ZGuiLib
         {
             Items.Add(item);
 
-            if (_prevItem != null)
+            ZListTreeViewItem prevItem = _prevItem;
+            while (prevItem != null && prevItem.ParentItem != item.ParentItem)
             {
-                _prevItem.NextItem = item;
+                prevItem = prevItem.ParentItem;
+            }
+            if (prevItem != null)
+            {
+                prevItem.NextItem = item;
             }
 
             _prevItem = item;

@@ -290,6 +290,15 @@ namespace DRATELOR.Tests
             d.Run();
             Assert.Equal(3u, last.PCValue);
             Assert.Equal(line + 3, listing.Editor.CaretLine);
+
+            // Step out steps the return word at 0003; a step the device refuses is shown and
+            // ends the step out.
+            d.StepOut();
+            Assert.Equal(4u, last.PCValue);
+            d.DisassemblyDebuger.CmdStep = Commands.CmdReadCode;
+            d.StepOut();
+            Assert.Equal(new[] { "Unknown command" }, TakeMessages());
+            Assert.Equal(4u, last.PCValue);
         }
 
         [Fact]

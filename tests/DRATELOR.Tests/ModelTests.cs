@@ -82,6 +82,18 @@ namespace DRATELOR.Tests
         }
 
         [Fact]
+        public void HS23P6516_EachRegisterHasAnAddressOfItsOwn()
+        {
+            AbstractChip chip = AbstractChip.CreateChip("HS23P6516");
+            chip.ConfigForm.Dispose();
+
+            Assert.Equal(chip.Sfrs.Count, chip.Sfrs.Select(s => s.Addr).Distinct().Count());
+            Assert.All(chip.Sfrs, s => Assert.Equal(new[] { s.Addr, s.Addr }, new[] { s.ReadAddr, s.WriteAddr }));
+            Assert.Equal(new[] { "LCD_CT0", "LCD_DB", "LCD_ADDR", "LCD_CT1", "LCD_CT2" },
+                chip.Sfrs.Where(s => s.Addr >= 0xB0 && s.Addr <= 0xB4).Select(s => s.Name));
+        }
+
+        [Fact]
         public void GetAllChips_HasEveryConcreteChip_CreateChipKnowsOnlyTheirNames()
         {
             List<AbstractChip> chips = AbstractChip.GetAllChips();
@@ -232,8 +244,6 @@ namespace DRATELOR.Tests
             return path;
         }
 
-        // A second add of the same file is refused by the copy (an IOException) before the
-        // duplicate check, whose MessageBox would block a test.
         [Fact]
         public void FileManager_AddFile_CopiesIntoTheProjectFolder_RefusesADuplicate()
         {
@@ -243,8 +253,27 @@ namespace DRATELOR.Tests
             Assert.True(fm.AddFile(src));
             Assert.Equal(Path.Combine(prjDir, "main.c"), fm.FileList.Single().Path);
             Assert.True(File.Exists(Path.Combine(prjDir, "main.c")));
-            Assert.Throws<IOException>(() => fm.AddFile(src));
+
+            // The second add gets the duplicate check's message box, closed here.
+            string box = null;
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    System.Windows.Forms.Form f = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().LastOrDefault(o => o.Modal);
+                    if (f != null)
+                    {
+                        box = f.Text;
+                        f.Close();
+                    }
+                };
+                timer.Start();
+                Assert.False(fm.AddFile(src));
+            }
+            Assert.Equal("ERROR", box);
             Assert.Single(fm.FileList);
+            // A group whose folder already holds the name takes that file.
+            Assert.True(new FileManager { DiskDirectory = prjDir }.AddFile(src));
         }
 
         [Fact]

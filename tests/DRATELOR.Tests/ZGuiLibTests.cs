@@ -15,6 +15,7 @@ namespace DRATELOR.Tests
         class TestTreeView : ZListTreeView
         {
             public void ClickAt(Point p) { OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0)); }
+            public void MoveAt(Point p) { OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0)); OnMouseHover(EventArgs.Empty); }
         }
 
         class TestTabView : ZFlatTabView
@@ -76,6 +77,20 @@ namespace DRATELOR.Tests
                 Assert.Equal("root", Order(view));
                 Assert.False(root.Expanded);
                 Assert.False(a.Expanded);
+
+                // A child marked expanded before its parent opens shows its own children below it.
+                a.Expanded = true;
+                ClickPlus(view, root);
+                Assert.Equal("root,a,a1,a2,b", Order(view));
+                ClickPlus(view, root);
+                Assert.Equal("root", Order(view));
+
+                // Mouse moves and hovers reach the view's subscribers.
+                int events = 0;
+                view.MouseMove += (s, e) => events++;
+                view.MouseHover += (s, e) => events++;
+                view.MoveAt(Point.Empty);
+                Assert.Equal(2, events);
             }
         }
 

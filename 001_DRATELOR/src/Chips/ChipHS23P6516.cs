@@ -36,7 +36,7 @@ namespace DRATELOR.Chips
             this.Sfrs.Add(new Sfr("R", 130, 130, 130, true));
             this.Sfrs.Add(new Sfr("Z", 0x83, 0x83, 0x83, true));
             this.Sfrs.Add(new Sfr("Y", 0x84, 0x84, 0x84, true));
-            this.Sfrs.Add(new Sfr("X", 0x84, 0x85, 0x85, true));
+            this.Sfrs.Add(new Sfr("X", 0x85, 0x85, 0x85, true));
 
             // The bit fields are filled in before the register is added to Sfrs. The same pattern
             // is used for every register that has bit fields.
@@ -115,18 +115,18 @@ namespace DRATELOR.Chips
             this.Sfrs.Add(new Sfr("P2W", 0x9d, 0x9d, 0x9d, true));
             this.Sfrs.Add(new Sfr("P4W", 0x9e, 0x9e, 0x9e, true));
 
-            sfr = new Sfr("PEDGE", 0x9d, 0x9d, 0x9d, true);
-            sfr.Bits.Add(new Sfr("P15G0", 0, 0x9d, 0x9d, true));
-            sfr.Bits.Add(new Sfr("P15G1", 1, 0x9d, 0x9d, true));
-            sfr.Bits.Add(new Sfr("--", 2, 0x9d, 0x9d, true));
-            sfr.Bits.Add(new Sfr("--", 3, 0x9d, 0x9d, true));
-            sfr.Bits.Add(new Sfr("--", 4, 0x9d, 0x9d, true));
-            sfr.Bits.Add(new Sfr("--", 5, 0x9d, 0x9d, true));
-            sfr.Bits.Add(new Sfr("--", 6, 0x9d, 0x9d, true));
-            sfr.Bits.Add(new Sfr("--", 7, 0x9d, 0x9d, true));
+            sfr = new Sfr("PEDGE", 0x9f, 0x9f, 0x9f, true);
+            sfr.Bits.Add(new Sfr("P15G0", 0, 0x9f, 0x9f, true));
+            sfr.Bits.Add(new Sfr("P15G1", 1, 0x9f, 0x9f, true));
+            sfr.Bits.Add(new Sfr("--", 2, 0x9f, 0x9f, true));
+            sfr.Bits.Add(new Sfr("--", 3, 0x9f, 0x9f, true));
+            sfr.Bits.Add(new Sfr("--", 4, 0x9f, 0x9f, true));
+            sfr.Bits.Add(new Sfr("--", 5, 0x9f, 0x9f, true));
+            sfr.Bits.Add(new Sfr("--", 6, 0x9f, 0x9f, true));
+            sfr.Bits.Add(new Sfr("--", 7, 0x9f, 0x9f, true));
             this.Sfrs.Add(sfr);
 
-            // 160 is 0xA0, the address just after P4W's neighbours at 0x9B to 0x9E.
+            // 160 is 0xA0, the address just after PEDGE at 0x9F.
             this.Sfrs.Add(new Sfr("P0M", 160, 160, 160, true));
             this.Sfrs.Add(new Sfr("P1M", 0xa1, 0xa1, 0xa1, true));
             this.Sfrs.Add(new Sfr("P2M", 0xa2, 0xa2, 0xa2, true));
@@ -165,7 +165,7 @@ namespace DRATELOR.Chips
 
             this.Sfrs.Add(new Sfr("LCD_DB", 0xb1, 0xb1, 0xb1, true));
             this.Sfrs.Add(new Sfr("LCD_ADDR", 0xb2, 0xb2, 0xb2, true));
-            new Sfr("LCD_CT1", 0xb3, 0xb3, 0xb3, true);
+            this.Sfrs.Add(new Sfr("LCD_CT1", 0xb3, 0xb3, 0xb3, true));
 
             // 180 is 0xB4. The bit fields below give this address as 180 for bits 0 and 1 and as
             // 0xB4 for the rest, which is the same value.
@@ -268,8 +268,8 @@ namespace DRATELOR.Chips
             sfr.Bits.Add(new Sfr("LCD_T2", 2, 0xcc, 0xcc, true));
             sfr.Bits.Add(new Sfr("LCD_T3", 3, 0xcc, 0xcc, true));
             sfr.Bits.Add(new Sfr("WDT_PRE0", 4, 0xcc, 0xcc, true));
-            sfr.Bits.Add(new Sfr("WDT_PRE0", 5, 0xcc, 0xcc, true));
-            sfr.Bits.Add(new Sfr("WDT_PRE0", 6, 0xcc, 0xcc, true));
+            sfr.Bits.Add(new Sfr("WDT_PRE1", 5, 0xcc, 0xcc, true));
+            sfr.Bits.Add(new Sfr("WDT_PRE2", 6, 0xcc, 0xcc, true));
             sfr.Bits.Add(new Sfr("WDT_EN", 7, 0xcc, 0xcc, true));
             this.Sfrs.Add(sfr);
 
@@ -296,13 +296,13 @@ namespace DRATELOR.Chips
             this.Sfrs.Add(sfr);
 
             this.Sfrs.Add(new Sfr("P0SD", 0xd0, 0xd0, 0xd0, true));
-            this.Sfrs.Add(new Sfr("P1SD", 0xd0, 0xd0, 0xd0, true));
-            this.Sfrs.Add(new Sfr("P2SD", 0xd0, 0xd0, 0xd0, true));
-            this.Sfrs.Add(new Sfr("P4SD", 0xd0, 0xd0, 0xd0, true));
-            this.Sfrs.Add(new Sfr("P0SU", 0xe0, 0xd0, 0xd0, true));
-            this.Sfrs.Add(new Sfr("P1SU", 0xe0, 0xd0, 0xd0, true));
-            this.Sfrs.Add(new Sfr("P2SU", 0xe0, 0xd0, 0xd0, true));
-            this.Sfrs.Add(new Sfr("P4SU", 0xe0, 0xd0, 0xd0, true));
+            this.Sfrs.Add(new Sfr("P1SD", 0xd1, 0xd1, 0xd1, true));
+            this.Sfrs.Add(new Sfr("P2SD", 0xd2, 0xd2, 0xd2, true));
+            this.Sfrs.Add(new Sfr("P4SD", 0xd3, 0xd3, 0xd3, true));
+            this.Sfrs.Add(new Sfr("P0SU", 0xe0, 0xe0, 0xe0, true));
+            this.Sfrs.Add(new Sfr("P1SU", 0xe1, 0xe1, 0xe1, true));
+            this.Sfrs.Add(new Sfr("P2SU", 0xe2, 0xe2, 0xe2, true));
+            this.Sfrs.Add(new Sfr("P4SU", 0xe3, 0xe3, 0xe3, true));
 
             sfr = new Sfr("T1M1", 0xe9, 0xe9, 0xe9, true);
             sfr.Bits.Add(new Sfr("T1_OVW", 0, 0xe9, 0xe9, true));
