@@ -8,7 +8,7 @@ dotnet build "$REPO/DRATELOR.sln" -v quiet -nologo || exit 1
 socat PTY,link=/tmp/dratelor-usb,raw,echo=0 EXEC:"mono $REPO/stubs/emulator/bin/Debug/net48/emulator.exe" &
 SOCAT_PID=$!
 
-MONO_IOMAP=all mono "$REPO/001_DRATELOR/bin/Debug/net48/DRATELOR.exe"
+MONO_IOMAP=all mono "$REPO/DRATELOR/bin/Debug/net48/DRATELOR.exe"
 STATUS=$?
 
 kill $SOCAT_PID 2>/dev/null
