@@ -388,10 +388,8 @@ namespace ZGuiLib
                 DatNumPerLine = 16;
             }
 
-            // 数据的起始偏移地址
-            int addrOffsetPos = AddrOffset;
             // 感兴趣的数据字节数 
-            int validLength = Data.Length - addrOffsetPos;
+            int validLength = Data.Length - AddrOffset;
             // 数据行数
             int quotient = validLength / DatNumPerLine;
             // 余数
@@ -530,7 +528,7 @@ namespace ZGuiLib
             // 起始数据地址
             int visableAddrStart = AddrOffset + _datNumPerLine * visableItemStart;
             // 可视数据长度
-            int visableLength = (int)((float)this.ClientRectangle.Height / LineHeight * (float)_datNumPerLine);
+            int visableLength = (int)(this.ClientRectangle.Height / LineHeight * _datNumPerLine);
             if (visableLength + visableAddrStart > Data.Length)
             {
                 visableLength = Data.Length - visableAddrStart;

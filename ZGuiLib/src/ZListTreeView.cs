@@ -136,7 +136,7 @@ namespace ZGuiLib
         protected override void OnDrawSubItem(DrawListViewSubItemEventArgs e)
         {
             // 取出一个子项目
-            ZListTreeViewItem subItemParent = e.Item as ZListTreeViewItem;
+            ZListTreeViewItem item = e.Item as ZListTreeViewItem;
 
             // 获取绘图对象
             Graphics g = e.Graphics;
@@ -147,11 +147,11 @@ namespace ZGuiLib
             if (e.ColumnIndex == 0)
             {
                 // 获取子项目基本属性
-                ListViewItem.ListViewSubItem subItem = subItemParent.SubItems[0];
+                ListViewItem.ListViewSubItem subItem = item.SubItems[0];
 
-                Rectangle bounds = subItemParent.SubItem0Bounds;
-                Rectangle plusBounds = subItemParent.PlusBounds;
-                Rectangle textBounds = subItemParent.TextBounds;
+                Rectangle bounds = item.SubItem0Bounds;
+                Rectangle plusBounds = item.PlusBounds;
+                Rectangle textBounds = item.TextBounds;
 
                 // 检查是否右侧超出了区域
                 if (bounds.Right > _header0Bounds.Right)
@@ -172,18 +172,17 @@ namespace ZGuiLib
                 plusBounds.Inflate(-4, -4);// 四周缩进4个像素，不然绘制的时候符号太大了
                 
                 // 绘图预制工作
-                Rectangle rcPlusSign = new Rectangle(plusBounds.Location, plusBounds.Size);
+                Rectangle rcPlusSign = plusBounds;
                 rcPlusSign.Inflate(-2, -2);// 绘制线条的缩进,不然绘制的线条上下有肚	
                 Point P1 = new Point(rcPlusSign.Left + rcPlusSign.Width / 2, rcPlusSign.Top); // 竖线
                 Point P2 = new Point(rcPlusSign.Left + rcPlusSign.Width / 2, rcPlusSign.Bottom); // 竖线
                 Point P3 = new Point(rcPlusSign.Left, rcPlusSign.Top + rcPlusSign.Height / 2); // 横线
                 Point P4 = new Point(rcPlusSign.Right, rcPlusSign.Top + rcPlusSign.Height / 2); // 横线
-                Point P5 = new Point(rcPlusSign.Left + rcPlusSign.Width / 2, rcPlusSign.Top + rcPlusSign.Height / 2);
 
                 // Leaves get no box; only items with children show plus or minus.
-                if (subItemParent.Items.Count > 0)//有子节点
+                if (item.Items.Count > 0)//有子节点
                 {
-                    if (subItemParent.Expanded)// 如果该节点已经被展开
+                    if (item.Expanded)// 如果该节点已经被展开
                     {
                         g.DrawRectangle(Pens.Black, plusBounds);//绘制方框
                         g.DrawLine(Pens.Black, P3, P4);
@@ -199,7 +198,7 @@ namespace ZGuiLib
                 // 绘制树关系连接线
                 if (ShowLevelLine == true)
                 {
-                    Rectangle curPlusBounds = subItemParent.PlusBounds; // 获取当前项']号框边界
+                    Rectangle curPlusBounds = item.PlusBounds; // 获取当前项加减号框边界
                     if (curPlusBounds.Right > _header0Bounds.Right)
                     {
                         curPlusBounds = new Rectangle(curPlusBounds.Location, new Size(_header0Bounds.Right - curPlusBounds.Left, curPlusBounds.Height));
@@ -212,8 +211,8 @@ namespace ZGuiLib
                     Point P6 = new Point(c_xOffsetCenter, curPlusBounds.Top); // 上垂线
                     Point P7 = new Point(c_xOffsetCenter, curPlusBounds.Bottom); // 下垂线
 
-                    ZListTreeViewItem subParentItem;
-                    if (subItemParent.Items.Count > 0) // 有子节点的接点
+                    ZListTreeViewItem ancestor;
+                    if (item.Items.Count > 0) // 有子节点的接点
                     {
                         //　绘制水平线
                         g.DrawLine(_linePen, new Point(plusBounds.Right + _dirPlusHLineMargin + _dirPlusVLineMargin, P3.Y), new Point(textBounds.Left - _dirPlusHLineMargin, P3.Y));
@@ -226,7 +225,7 @@ namespace ZGuiLib
 
                         // The line only continues below when a later sibling exists; NextItem is
                         // set by AddItem for top items and by ExpandItem for children.
-                        if (subItemParent.NextItem != null)
+                        if (item.NextItem != null)
                         {
                             e.Graphics.DrawLine(_linePen, P7, P9);
                         }
@@ -240,26 +239,26 @@ namespace ZGuiLib
                         g.DrawLine(_linePen, P6, P21);
 
 
-                        if (subItemParent.NextItem != null)
+                        if (item.NextItem != null)
                         {
                             g.DrawLine(_linePen, P21, P7);
                         }
                     }
 
 
-                    // 逆瑞节点回溯
-                    for (subParentItem = subItemParent.ParentItem; subParentItem != null ; subParentItem = subParentItem.ParentItem)
+                    // 逆向节点回溯
+                    for (ancestor = item.ParentItem; ancestor != null ; ancestor = ancestor.ParentItem)
                     {
-                        Rectangle plusBounds2 = subParentItem.PlusBounds; // 获取加减号矩形框
+                        Rectangle plusBounds2 = ancestor.PlusBounds; // 获取加减号矩形框
 
                         // The clipped ancestor box takes its vertical position from the current
                         // row, since its lines are drawn on this row.
-                        Rectangle parentBounds = subItemParent.Bounds;//获取父项的矩形框
+                        Rectangle rowBounds = item.Bounds;//获取当前行的矩形框
                         if (plusBounds2.Right > _header0Bounds.Right)
                         {
                             plusBounds2 = new Rectangle(
-                               new Point(plusBounds2.Location.X, parentBounds.Y),
-                               new Size(_header0Bounds.Right - plusBounds2.Left, parentBounds.Height)
+                               new Point(plusBounds2.Location.X, rowBounds.Y),
+                               new Size(_header0Bounds.Right - plusBounds2.Left, rowBounds.Height)
                                );
                         }
                         int c_xOffsetCenter2 = plusBounds2.Left + plusBounds2.Width / 2; // 获取水平中心点坐标
@@ -269,12 +268,12 @@ namespace ZGuiLib
                         Point P10 = new Point(c_xOffsetCenter2, curPlusBounds.Top); // 上垂线
                         Point P11 = new Point(c_xOffsetCenter2, curPlusBounds.Bottom); // 下垂线
                         Point P12 = new Point(c_xOffsetCenter2, c_yOffsetCenter2);    // 垂直线
-                        if (subParentItem.NextItem != null)
+                        if (ancestor.NextItem != null)
                         {
                             g.DrawLine(_linePen, P10, P12);
                             g.DrawLine(_linePen, P12, P11);
                         }
-                    } // for (subParentItem = subItemParent.ParentItem; subParentItem != null ; subParentItem = subParentItem.ParentItem)
+                    } // for (ancestor = item.ParentItem; ancestor != null ; ancestor = ancestor.ParentItem)
                 } // if ( ShowLevelLine == true)
                
                 //绘制文本
@@ -302,11 +301,11 @@ namespace ZGuiLib
             }
             else // 非0列
             {
-                ListViewItem.ListViewSubItem subItem = subItemParent.SubItems[e.ColumnIndex];
+                ListViewItem.ListViewSubItem subItem = item.SubItems[e.ColumnIndex];
 
                 //绘制文本
-                Rectangle subItemBounds0 = subItem.Bounds;
-                Rectangle textBounds =subItemBounds0;
+                Rectangle subItemBounds = subItem.Bounds;
+                Rectangle textBounds =subItemBounds;
                 StringFormat sf = new StringFormat();
                 sf.LineAlignment = StringAlignment.Center;
                 textBounds.Inflate(0, -1);// 缩进两个像素不然看着挤挤挨挨的
@@ -324,8 +323,7 @@ namespace ZGuiLib
 
                 if (ShowIntervalLine == true)
                 {
-                    Rectangle bounds = subItemBounds0;
-                    g.DrawRectangle(_linePen, bounds);
+                    g.DrawRectangle(_linePen, subItemBounds);
                 }
             } // else  非0列
 
@@ -350,7 +348,7 @@ namespace ZGuiLib
                     {
                         ExpandItem(ltvi);
                     }
-                    Refresh();// 权利要求刷新
+                    Refresh();// 刷新
                 }
             }
         } // OnMouseClick
@@ -416,21 +414,21 @@ namespace ZGuiLib
         }
 
         // 树节点展开
-        protected void ExpandItem(ZListTreeViewItem ltvt)
+        protected void ExpandItem(ZListTreeViewItem parent)
         {
-            if (ltvt.Items.Count > 0)
+            if (parent.Items.Count > 0)
             {
                 // Children go straight after the parent. An expanded child is in the list before its
                 // own children are inserted below it, and the next child goes after them.
-                int ltvIndex = ltvt.Index + 1;
-                for (int i = 0; i < ltvt.Items.Count; i++)
+                int ltvIndex = parent.Index + 1;
+                for (int i = 0; i < parent.Items.Count; i++)
                 {
-                    ZListTreeViewItem item = ltvt.Items[i];
+                    ZListTreeViewItem item = parent.Items[i];
                     // A child links to its next sibling, so its connector line continues down.
-                    item.NextItem = i + 1 < ltvt.Items.Count ? ltvt.Items[i + 1] : null;
+                    item.NextItem = i + 1 < parent.Items.Count ? parent.Items[i + 1] : null;
 
                     // 当创建了子项目却没有初始化EENTY相关的集合的时候这个函数会提示NULL异常
-                    Items.Insert(ltvIndex, ltvt.Items[i]);// 在指定位置插入子项目
+                    Items.Insert(ltvIndex, parent.Items[i]);// 在指定位置插入子项目
                     ltvIndex++;
                     if (item.Expanded)
                     {
@@ -440,20 +438,20 @@ namespace ZGuiLib
                     }
                 }
             }
-            ltvt.Expanded = true;
+            parent.Expanded = true;
         }
 
         // 树节点收缩 
-        protected void CollapseItem(ZListTreeViewItem ltvt)
+        protected void CollapseItem(ZListTreeViewItem parent)
         {
-            if (ltvt.Items.Count > 0)
+            if (parent.Items.Count > 0)
             {
                 // Removing at a fixed index works because each removal shifts the next child into
                 // that slot; descendants are removed first so the slot holds this child.
-                int ltvIndex = ltvt.Index + 1;
-                for (int i = 0; i < ltvt.Items.Count; i++)
+                int ltvIndex = parent.Index + 1;
+                for (int i = 0; i < parent.Items.Count; i++)
                 {
-                    ZListTreeViewItem item = ltvt.Items[i];
+                    ZListTreeViewItem item = parent.Items[i];
                     if (item.Expanded)
                     {
                         CollapseItem(item);
@@ -462,7 +460,7 @@ namespace ZGuiLib
                     Items.RemoveAt(ltvIndex);// 拿出指定子项目
                 }
             }
-            ltvt.Expanded = false;
+            parent.Expanded = false;
         }
 
         // 创建参数
@@ -470,8 +468,7 @@ namespace ZGuiLib
         {
             get
             {
-                CreateParams cParams = base.CreateParams;
-                return cParams;
+                return base.CreateParams;
             }
         }
 
@@ -506,7 +503,7 @@ namespace ZGuiLib
         /// Items added with AddItem are linked in add order to the last one of their level; the
         /// link is used only to decide whether vertical connector lines continue down.
         /// </summary>
-        ZListTreeViewItem _prevItem = null; // 上一级
+        ZListTreeViewItem _prevItem = null; // 上一个添加的项目
 
         // 串列添加子项目
         // 添加子项目
