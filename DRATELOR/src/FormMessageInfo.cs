@@ -34,14 +34,14 @@ namespace DRATELOR
             get { return _frmErrList; }
         }
 
-        public FormMessageInfo(FormMain p, string title)
+        public FormMessageInfo(FormMain mainForm, string title)
         {
             //记住主窗口实例;
             InitializeComponent();
-            _mainWindow = p;
+            _mainWindow = mainForm;
             // As an owned form it stays above the main window and is minimized and closed along
             // with it.
-            this.Owner = p;
+            this.Owner = mainForm;
             this.Text = title;
 
             //界面是ZFlatTabView控件;
@@ -80,7 +80,7 @@ namespace DRATELOR
             _tabViewEx.AddPage(_frmErrList);
 		}
 
-        private void FormOutput_FormClosing(object sender, FormClosingEventArgs e)
+        private void FormMessageInfo_FormClosing(object sender, FormClosingEventArgs e)
         {
             this.Hide();
             // Cancelling the user's close keeps this instance alive, so later calls to ShowWindow
@@ -92,9 +92,9 @@ namespace DRATELOR
         /// <summary>
         /// Hiding keeps the instance and its pane contents.
         /// </summary>
-        public void ShowWindow(bool sw)
+        public void ShowWindow(bool show)
         {
-            if (sw)
+            if (show)
             {
                 this.Show();
             }
@@ -158,7 +158,7 @@ namespace DRATELOR
             this.Name = "FormMessageInfo";
             this.ShowInTaskbar = false;
             this.Text = "Output";
-            this.FormClosing += new FormClosingEventHandler(this.FormOutput_FormClosing);
+            this.FormClosing += new FormClosingEventHandler(this.FormMessageInfo_FormClosing);
             this.ResumeLayout(false);
 		}
 	}

@@ -83,7 +83,7 @@ namespace DRATELOR
             {
                 foreach (Ram ram in chip.Rams)
                 {
-                    size = Math.Max(size, (int)ram.StartAddr + (int)ram.Size);
+                    size = Math.Max(size, ram.StartAddr + ram.Size);
                 }
             }
 
@@ -99,7 +99,7 @@ namespace DRATELOR
                 {
                     if (ram.Visable)
                     {
-                        for (int i = (int)ram.StartAddr; i < (int)ram.StartAddr + (int)ram.Size; i++)
+                        for (int i = ram.StartAddr; i < ram.StartAddr + ram.Size; i++)
                         {
                             mask[i] = 1;
                         }

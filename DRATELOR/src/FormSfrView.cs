@@ -114,7 +114,7 @@ namespace DRATELOR
                 row.Item1.SubItems[2].Text = string.Format("{0:X2}", value);
                 for (int i = 0; i < row.Item2.Bits.Count; i++)
                 {
-                    row.Item1.Items[i].SubItems[2].Text = ((value >> (int)row.Item2.Bits[i].Addr) & 1).ToString();
+                    row.Item1.Items[i].SubItems[2].Text = ((value >> row.Item2.Bits[i].Addr) & 1).ToString();
                 }
             }
             SfrList.Invalidate();

@@ -184,16 +184,16 @@ namespace DRATELOR.ConfigForms
             switch (comboBoxOTPReadCycle.SelectedIndex)
             {
                 case 0:
-                    config[1] |= (uint)0;
+                    config[1] |= 0;
                     break;
                 case 1:
-                    config[1] |= (uint)(1 << 10);
+                    config[1] |= 1 << 10;
                     break;
                 case 2:
-                    config[1] |= (uint)((1 << 10) | (1 << 9));
+                    config[1] |= (1 << 10) | (1 << 9);
                     break;
                 case 3:
-                    config[1] |= (uint)((1 << 10) | (1 << 8));
+                    config[1] |= (1 << 10) | (1 << 8);
                     break;
             }
             config[1] |= (uint)(comboBoxSMT.SelectedIndex << 6);
@@ -203,13 +203,13 @@ namespace DRATELOR.ConfigForms
             switch (comboBoxFcpu.SelectedIndex)
             {
                 case 0:
-                    config[1] |= (uint)0;
+                    config[1] |= 0;
                     break;
                 case 1:
-                    config[1] |= (uint)(0x02 << 2);     //2分频
+                    config[1] |= 0x02 << 2;     //2分频
                     break;
                 case 2:
-                    config[1] |= (uint)(0x03 << 2);     //8分频
+                    config[1] |= 0x03 << 2;     //8分频
                     break;
             }
             config[1] |= (uint)(comboBoxProtect.SelectedIndex << 1);
@@ -683,7 +683,7 @@ namespace DRATELOR.ConfigForms
         }
         #endregion
 
-        #region Control Memebers
+        #region Control Members
         private System.ComponentModel.IContainer components;
         private GroupBox groupBox1;
         internal ComboBox comboBoxTouch;

@@ -106,48 +106,48 @@ namespace DRATELOR.ConfigForms
         {
             // Each field is ORed into a zeroed word, so fields must not overlap. For example,
             // reset pin index 1 gives 1<<12 = 0x1000 in word 0.
-            uint[] retc = new uint[20];
-            retc[0] |= (uint)(comboBoxENVDDL.SelectedIndex << 13);
-            retc[0] |= (uint)(comboBoxRsetPin.SelectedIndex << 12);
-            retc[0] |= (uint)(comboBoxOSCO.SelectedIndex << 11);
-            retc[0] |= (uint)(comboBoxPWRT.SelectedIndex << 8);
-            retc[0] |= (uint)(comboBoxLVD.SelectedIndex << 3);
-            retc[0] |= (uint)(comboBoxOSCMode.SelectedIndex << 0);
+            uint[] configWords = new uint[20];
+            configWords[0] |= (uint)(comboBoxENVDDL.SelectedIndex << 13);
+            configWords[0] |= (uint)(comboBoxRsetPin.SelectedIndex << 12);
+            configWords[0] |= (uint)(comboBoxOSCO.SelectedIndex << 11);
+            configWords[0] |= (uint)(comboBoxPWRT.SelectedIndex << 8);
+            configWords[0] |= (uint)(comboBoxLVD.SelectedIndex << 3);
+            configWords[0] |= (uint)(comboBoxOSCMode.SelectedIndex << 0);
 
-            retc[1] |= (uint)(comboBoxBorFilter.SelectedIndex << 11);
+            configWords[1] |= (uint)(comboBoxBorFilter.SelectedIndex << 11);
 
             // Index-to-code map: 0->0, 1->4, 2->6, 3->1 in bits 8..10. For example, index 2 gives
             // 0x06<<8 = 0x600.
             switch (comboBoxROTP.SelectedIndex)
             {
                 case 0:
-                    retc[1] |= 0x00 << 8;
+                    configWords[1] |= 0x00 << 8;
                     break;
                 case 1:
-                    retc[1] |= 0x04 << 8;
+                    configWords[1] |= 0x04 << 8;
                     break;
                 case 2:
-                    retc[1] |= 0x06 << 8;
+                    configWords[1] |= 0x06 << 8;
                     break;
                 case 3:
-                    retc[1] |= 0x01 << 8;
+                    configWords[1] |= 0x01 << 8;
                     break;
             }
 
 
-            retc[1] |= (uint)(comboBoxRPORT.SelectedIndex << 5);
-            retc[1] |= (uint)(comboBoxFsys.SelectedIndex << 2);
-            retc[1] |= (uint)(comboBoxProtect.SelectedIndex << 1);
-            retc[1] |= (uint)(comboBoxWDT.SelectedIndex << 0);
+            configWords[1] |= (uint)(comboBoxRPORT.SelectedIndex << 5);
+            configWords[1] |= (uint)(comboBoxFsys.SelectedIndex << 2);
+            configWords[1] |= (uint)(comboBoxProtect.SelectedIndex << 1);
+            configWords[1] |= (uint)(comboBoxWDT.SelectedIndex << 0);
 
 
-            retc[2] |= (uint)(comboBoxHRCSel.SelectedIndex << 13);
+            configWords[2] |= (uint)(comboBoxHRCSel.SelectedIndex << 13);
 
-            retc[3] |= (uint)(comboBoxTouchEn.SelectedIndex << 13);
+            configWords[3] |= (uint)(comboBoxTouchEn.SelectedIndex << 13);
 
 
 
-            return retc;
+            return configWords;
         }
 
         /// <summary>

@@ -107,40 +107,40 @@ namespace DRATELOR.Src.GUIs.ConfigForms
             switch (comboBox_RDCYC.SelectedIndex)
             {
                 case 0:
-                    configValues[1] |= (uint)0x000;
+                    configValues[1] |= 0x000;
                     break;
                 case 1:
-                    configValues[1] |= (uint)0x004;
+                    configValues[1] |= 0x004;
                     break;
                 case 2:
-                    configValues[1] |= (uint)0x006;
+                    configValues[1] |= 0x006;
                     break;
             }
             // Word 1 layout: LOWP bit 0, P51 bit 3, P40 bit 4, P41 bit 5, then P00 to P07 in bits
             // 6 to 13.
             configValues[1] |= (uint)comboBoxLOWP.SelectedIndex;
 
-            configValues[1] |= (uint)(BTI(checkBoxP51.Checked) << 3);
+            configValues[1] |= (uint)(BoolToInt(checkBoxP51.Checked) << 3);
 
-            configValues[1] |= (uint)(BTI(checkBoxP40.Checked) << 4);
+            configValues[1] |= (uint)(BoolToInt(checkBoxP40.Checked) << 4);
 
-            configValues[1] |= (uint)(BTI(checkBoxP41.Checked) << 5);
+            configValues[1] |= (uint)(BoolToInt(checkBoxP41.Checked) << 5);
 
-            configValues[1] |= (uint)(BTI(checkBoxP00.Checked) << 6);
+            configValues[1] |= (uint)(BoolToInt(checkBoxP00.Checked) << 6);
 
-            configValues[1] |= (uint)(BTI(checkBoxP01.Checked) << 7);
+            configValues[1] |= (uint)(BoolToInt(checkBoxP01.Checked) << 7);
 
-            configValues[1] |= (uint)(BTI(checkBoxP02.Checked) << 8);
+            configValues[1] |= (uint)(BoolToInt(checkBoxP02.Checked) << 8);
 
-            configValues[1] |= (uint)(BTI(checkBoxP03.Checked) << 9);
+            configValues[1] |= (uint)(BoolToInt(checkBoxP03.Checked) << 9);
 
-            configValues[1] |= (uint)(BTI(checkBoxP04.Checked) << 10);
+            configValues[1] |= (uint)(BoolToInt(checkBoxP04.Checked) << 10);
 
-            configValues[1] |= (uint)(BTI(checkBoxP05.Checked) << 11);
+            configValues[1] |= (uint)(BoolToInt(checkBoxP05.Checked) << 11);
 
-            configValues[1] |= (uint)(BTI(checkBoxP06.Checked) << 12);
+            configValues[1] |= (uint)(BoolToInt(checkBoxP06.Checked) << 12);
 
-            configValues[1] |= (uint)(BTI(checkBoxP07.Checked) << 13);
+            configValues[1] |= (uint)(BoolToInt(checkBoxP07.Checked) << 13);
 
 
             // Only HIRC is stored in word 2, at bit 8.
@@ -166,8 +166,8 @@ namespace DRATELOR.Src.GUIs.ConfigForms
             comboBoxFCPU.SelectedIndex = (int)((configs[0] >> 2) & 0x07);
             comboBoxProtect.SelectedIndex = (int)((configs[0] >> 1) & 0x01);
             comboBoxP4PD_EN.SelectedIndex = (int)(configs[0] & 0x01);
-            // RDCYC is decoded from bits 2-1, not bits 2-1 of the encoded value as written above;
-            // a value of 1 matches no case and leaves the current selection.
+            // RDCYC is decoded from bits 2-1 of the encoded value written above (0x4 gives 2, 0x6
+            // gives 3); a value of 1 matches no case and leaves the current selection.
             switch ((configs[1] >> 1) & 0x03)
             {
                 case 0:
@@ -182,27 +182,27 @@ namespace DRATELOR.Src.GUIs.ConfigForms
             }
             comboBoxLOWP.SelectedIndex = (int)(configs[1] & 0x01);
 
-            checkBoxP51.Checked = ITB((int)((configs[1] >> 3) & 0x01));
+            checkBoxP51.Checked = IntToBool((int)((configs[1] >> 3) & 0x01));
 
-            checkBoxP40.Checked = ITB((int)((configs[1] >> 4) & 0x01));
+            checkBoxP40.Checked = IntToBool((int)((configs[1] >> 4) & 0x01));
 
-            checkBoxP41.Checked = ITB((int)((configs[1] >> 5) & 0x01));
+            checkBoxP41.Checked = IntToBool((int)((configs[1] >> 5) & 0x01));
 
-            checkBoxP00.Checked = ITB((int)((configs[1] >> 6) & 0x01));
+            checkBoxP00.Checked = IntToBool((int)((configs[1] >> 6) & 0x01));
 
-            checkBoxP01.Checked = ITB((int)((configs[1] >> 7) & 0x01));
+            checkBoxP01.Checked = IntToBool((int)((configs[1] >> 7) & 0x01));
 
-            checkBoxP02.Checked = ITB((int)((configs[1] >> 8) & 0x01));
+            checkBoxP02.Checked = IntToBool((int)((configs[1] >> 8) & 0x01));
 
-            checkBoxP03.Checked = ITB((int)((configs[1] >> 9) & 0x01));
+            checkBoxP03.Checked = IntToBool((int)((configs[1] >> 9) & 0x01));
 
-            checkBoxP04.Checked = ITB((int)((configs[1] >> 10) & 0x01));
+            checkBoxP04.Checked = IntToBool((int)((configs[1] >> 10) & 0x01));
 
-            checkBoxP05.Checked = ITB((int)((configs[1] >> 11) & 0x01));
+            checkBoxP05.Checked = IntToBool((int)((configs[1] >> 11) & 0x01));
 
-            checkBoxP06.Checked = ITB((int)((configs[1] >> 12) & 0x01));
+            checkBoxP06.Checked = IntToBool((int)((configs[1] >> 12) & 0x01));
 
-            checkBoxP07.Checked = ITB((int)((configs[1] >> 13) & 0x01));
+            checkBoxP07.Checked = IntToBool((int)((configs[1] >> 13) & 0x01));
 
             comboBoxHIRC.SelectedIndex = (int)((configs[2] >> 8) & 0x01);
         }
@@ -210,7 +210,7 @@ namespace DRATELOR.Src.GUIs.ConfigForms
         /// <summary>
         /// Converts a checkbox to one bit: true gives 1, false gives 0.
         /// </summary>
-        private int BTI(bool en)
+        private int BoolToInt(bool en)
         {
             return en == false ? 0 : 1;
         }
@@ -218,7 +218,7 @@ namespace DRATELOR.Src.GUIs.ConfigForms
         /// <summary>
         /// Any non-zero value reads as checked.
         /// </summary>
-        private bool ITB(int v)
+        private bool IntToBool(int v)
         {
             return v == 0 ? false : true ;
         }
