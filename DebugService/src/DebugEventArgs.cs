@@ -2,9 +2,6 @@ using System;
 
 namespace DebugService
 {
-	/// <summary>
-	/// Description of DebugEventArgs.
-	/// </summary>
 	public class DebugEventArgs:EventArgs
 	{
 
@@ -21,10 +18,10 @@ namespace DebugService
 		/// <summary>
 		/// Arguments come as path, PC, line, which differs from the property order.
 		/// </summary>
-		public DebugUpdateValueEventArgs(string f,UInt32 pc,int l)
+		public DebugUpdateValueEventArgs(string filePath,UInt32 pc,int line)
 		{
-			FilePath=f;
-			Line=l;
+			FilePath=filePath;
+			Line=line;
 			PCValue=pc;
 		}
 	}

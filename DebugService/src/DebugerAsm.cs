@@ -150,7 +150,7 @@ namespace DebugService
 			// the assumption that a call is one word long.
 			if ((curValue & CallInst.MaskValue) == CallInst.Value)
 			{
-				uint destPC = (uint)CurrentPC + 1;
+				uint destPC = CurrentPC + 1;
 				// destPC equal to MaxRomSize is past the last word, so it wraps too.
 				if (destPC >= MaxRomSize)
 				{
@@ -237,7 +237,7 @@ namespace DebugService
 		}
 		public virtual void OnSetBreakpoint()
 		{
-			DebugServiceGlobal.DebugOutput(string.Format("SetBreakpoint:"));
+			DebugServiceGlobal.DebugOutput("SetBreakpoint:");
 
 			//stop send any data from USB
 			ramReader.stopReadNext = true;

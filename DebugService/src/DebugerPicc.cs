@@ -286,7 +286,7 @@ namespace DebugService {
 		}
 
 		public virtual void OnSetBreakpoint() {
-			DebugServiceGlobal.DebugOutput(String.Format("SetBreakpoint:"));
+			DebugServiceGlobal.DebugOutput("SetBreakpoint:");
 			ramReader.stopReadNext = true;
 			ramReader.stopReadData.Wait(200);
 			DebugServiceGlobal.DebugOutput("stopReadData");
@@ -325,10 +325,10 @@ namespace DebugService {
 			if (!server.RomAddrDictionary.ContainsKey(CurrentPC)) { RunToNextKnowPosition(); }
 			if (updatePC) {
 				if (server.RomAddrDictionary.ContainsKey(CurrentPC)) {
-					RomAddrItem romAddritem = server.RomAddrDictionary[CurrentPC];
+					RomAddrItem romAddrItem = server.RomAddrDictionary[CurrentPC];
 					if (OnUpdatePC != null) {
 						OnUpdatePC(this,
-							new DebugUpdateValueEventArgs(romAddritem.FilePath, CurrentPC, romAddritem.LineNum));
+							new DebugUpdateValueEventArgs(romAddrItem.FilePath, CurrentPC, romAddrItem.LineNum));
 					}
 				} else {
 					DebugServiceGlobal.WarningOutput(String.Format("PC VALUE:[{0:X4}] NOT FOUND IN TABLE", CurrentPC));
@@ -344,7 +344,7 @@ namespace DebugService {
 		}
 
 		protected internal virtual uint GetPC() {
-			UInt32 rt = 0;
+			UInt32 pc = 0;
 			DebugServiceGlobal.DebugOutput(String.Format("GetPC:OLD PC AT:[{0:X4}] PC_ADDR_H:[{1:X4}] PC_ADDR_L:[{2:X4}]",
 				this.CurrentPC
 				, this.PCAddrH
@@ -366,17 +366,17 @@ namespace DebugService {
 			CmdReadPC.SendForData();
 			// The reply carries the PC low byte in ReadBuf[5] and the high byte in ReadBuf[6]:
 			// 0x34 and 0x12 give 0x1234.
-			rt = (UInt32)((CmdReadPC.ReadBuf[6] << 8) | CmdReadPC.ReadBuf[5]);
-			DebugServiceGlobal.DebugOutput(String.Format("NEW PC at:[{0:X4}]", rt));
+			pc = (UInt32)((CmdReadPC.ReadBuf[6] << 8) | CmdReadPC.ReadBuf[5]);
+			DebugServiceGlobal.DebugOutput(String.Format("NEW PC at:[{0:X4}]", pc));
 			// The reply is acknowledged before the range check, so an out-of-range PC still
 			// completes the exchange before the throw.
 			CmdAckOK.Send(false);
-			if (rt > MaxRomSize) {
-				String message = String.Format("Error:Invalid PC:[{0:X4}],PC Value Overflow", rt);
+			if (pc > MaxRomSize) {
+				String message = String.Format("Error:Invalid PC:[{0:X4}],PC Value Overflow", pc);
 				DebugServiceGlobal.ErrorOutput(message);
 				throw new Exception(message);
 			}
-			return rt;
+			return pc;
 		}
 
 		public virtual int GetPCLineNum(uint pcValue) {
@@ -403,19 +403,19 @@ namespace DebugService {
 		/// than the input, and its positions need not match.
 		/// </summary>
 		public virtual List<uint> GetBreakpointAddrs(List<Breakpoint> breakpoints) {
-			List<uint> rt = new List<uint>();
+			List<uint> addrs = new List<uint>();
 			for (int i = 0; i < breakpoints.Count; i++) {
 				if (server.CfileDictionary.ContainsKey(breakpoints[i].FilePath)) {
 					FileItem fileItem = server.CfileDictionary[breakpoints[i].FilePath];
 					if (fileItem.LinesDictionary.ContainsKey(breakpoints[i].LineNum)) {
 						LineItem lineItem = fileItem.LinesDictionary[breakpoints[i].LineNum];
 						if (lineItem.RomAddrList.Count > 0) {
-							rt.Add(lineItem.RomAddrList[0]);
+							addrs.Add(lineItem.RomAddrList[0]);
 						}
 					}
 				}
 			}
-			return rt;
+			return addrs;
 		}
 	}
 }

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 namespace DebugService
 {
 	/// <summary>
-	/// Description of FormDebugerAsmStepOut.
+	/// The step-out dialog: it steps the target until a return has run, and its Stop button ends the wait.
 	/// </summary>
 	public class FormDebugerAsmStepOut:Form
 	{
@@ -66,7 +66,7 @@ namespace DebugService
 			{
 				// The opcode is taken from the host's copy of the code at the current PC, not read
 				// from the target.
-				UInt32 inst=Debuger.MachCodes[(int)Debuger.CurrentPC];
+				UInt32 inst=Debuger.MachCodes[Debuger.CurrentPC];
 				DebugServiceGlobal.DebugOutput(string.Format("CurInst[{0:X4}] RetInstValue:[{1:X4}] RetInstMaskValue:[{2:X4}] CallInstValue:[{3:X4}] CallInstMaskValue:[{4:X4}]"
 				                                             ,inst,Debuger.RetInst.Value,Debuger.RetInst.MaskValue,Debuger.CallInst.Value,Debuger.CallInst.MaskValue));
 				// An instruction matches a pattern when its masked bits equal the pattern value.
@@ -95,7 +95,7 @@ namespace DebugService
 							Debuger.CmdQueryState.SendForData();
 							// Only a reply with this header counts as a state report; any other
 							// reply is ignored and polling continues.
-							if(Debuger.CmdQueryState.ReadBuf[1]==0x25&&Debuger.CmdQueryState.ReadBuf[2]==0xDA&&Debuger.CmdQueryState.ReadBuf[3]==0x00&&Debuger.CmdQueryState.ReadBuf[4]==0x11)
+							if(Debuger.CmdQueryState.ReadBuf[1]==UsbCommand.HEADER1&&Debuger.CmdQueryState.ReadBuf[2]==UsbCommand.HEADER2&&Debuger.CmdQueryState.ReadBuf[3]==0x00&&Debuger.CmdQueryState.ReadBuf[4]==UsbCommand.REPLY_DATA)
 							{
 								Debuger.CmdAckOK.Send(false);
 								// Byte 5 is the state: 0 running, 1 stopped, 2 sleeping. Only
@@ -130,7 +130,7 @@ namespace DebugService
 				}
 				else if((inst&Debuger.RetInst.MaskValue)==Debuger.RetInst.Value)
 				{
-					DebugServiceGlobal.DebugOutput(string.Format("Find Ret Inst"));
+					DebugServiceGlobal.DebugOutput("Find Ret Inst");
 					// One step executes the return itself, so the PC read afterwards is in the
 					// caller.
 					Debuger.CmdStep.SendForAck();
@@ -155,7 +155,7 @@ namespace DebugService
 				// so the step-out gives up.
 				if(Debuger.CurrentPC==Debuger.ResetAddr)
 				{
-					DebugServiceGlobal.ErrorOutput(string.Format("OnStepOut Run To Reset Addr,Stepout failed"));
+					DebugServiceGlobal.ErrorOutput("OnStepOut Run To Reset Addr,Stepout failed");
 					break;
 				}
 				UpdateUI(0);
@@ -167,12 +167,12 @@ namespace DebugService
 		/// </summary>
 		private void WaitStop()
 		{
-			FormQueryMachineState f=new FormQueryMachineState();
-			f.CmdAckNG=Debuger.CmdAckNG;
-			f.CmdAckOK=Debuger.CmdAckOK;
-			f.CmdPause=Debuger.CmdPause;
-			f.CmdQueryState=Debuger.CmdQueryState;
-			f.ShowDialog();
+			FormQueryMachineState formQueryMachineState=new FormQueryMachineState();
+			formQueryMachineState.CmdAckNG=Debuger.CmdAckNG;
+			formQueryMachineState.CmdAckOK=Debuger.CmdAckOK;
+			formQueryMachineState.CmdPause=Debuger.CmdPause;
+			formQueryMachineState.CmdQueryState=Debuger.CmdQueryState;
+			formQueryMachineState.ShowDialog();
 			Debuger.CurrentPC=GetPC();
 		}
 		/// <summary>
@@ -181,7 +181,7 @@ namespace DebugService
 		/// </summary>
 		private UInt32 GetPC()
 		{
-			UInt32 tRet=0;
+			UInt32 pc=0;
 			DebugServiceGlobal.DebugOutput(string.Format("GetCurrentPC:OLD PC AT:[{0:X4}]",Debuger.CurrentPC));
 			ramReader.stopReadNext=true;//disable data reader
 			ramReader.stopReadData.Wait(200);
@@ -200,12 +200,12 @@ namespace DebugService
 			Debuger.CmdReadPC.SendForData();
 			// The reply holds the PC little-endian in bytes 5 and 6; e.g. 0x34 then 0x12 gives
 			// 0x1234.
-			tRet=(UInt32)((Debuger.CmdReadPC.ReadBuf[6]<<8)|Debuger.CmdReadPC.ReadBuf[5]);
-			DebugServiceGlobal.DebugOutput(string.Format("NEW PC at:[{0:X4}]",tRet));
+			pc=(UInt32)((Debuger.CmdReadPC.ReadBuf[6]<<8)|Debuger.CmdReadPC.ReadBuf[5]);
+			DebugServiceGlobal.DebugOutput(string.Format("NEW PC at:[{0:X4}]",pc));
 			Debuger.CmdAckOK.Send(false);
-			return tRet;
+			return pc;
 		}
-		void FormWait_Shown(object sender, EventArgs e)
+		void FormDebugerAsmStepOut_Shown(object sender, EventArgs e)
 		{
 			DoOnStepOut();
 		}
@@ -274,7 +274,7 @@ namespace DebugService
 			this.Name="FormDebugerAsmStepOut";
 			this.StartPosition=System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text="StepOut";
-			this.Shown+=new System.EventHandler(this.FormWait_Shown);
+			this.Shown+=new System.EventHandler(this.FormDebugerAsmStepOut_Shown);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

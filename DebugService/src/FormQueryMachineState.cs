@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace DebugService {
 	internal class FormQueryMachineState : Form {
 		private Timer queryTimer;
-		private const int PorecessBarMaxValue = 10;
+		private const int ProgressBarMaxValue = 10;
 		private int count;
 		private System.ComponentModel.IContainer components;
 		private Label label1;
@@ -15,7 +15,7 @@ namespace DebugService {
 			InitializeComponent();
 			count = 0;
 			progressBar1.Minimum = 0;
-			progressBar1.Maximum = PorecessBarMaxValue;
+			progressBar1.Maximum = ProgressBarMaxValue;
 			progressBar1.Step = 1;
 			queryTimer = new Timer();
 			// Polls the chip state every 100 ms while the dialog is open.
@@ -36,12 +36,12 @@ namespace DebugService {
 			try {
 				// Wraps with modulo 10, so the bar cycles through 0 to 9 and never reaches its
 				// maximum.
-				progressBar1.Value = (++count) % PorecessBarMaxValue;
+				progressBar1.Value = (++count) % ProgressBarMaxValue;
 				CmdQueryState.SendForData();
 				// Only a reply with this header is acknowledged and decoded. State byte 1 closes
 				// the dialog, 2 and 0 update the label, and other values change nothing.
-				if (CmdQueryState.ReadBuf[1] == 0x25
-					&& CmdQueryState.ReadBuf[2] == 0xDA && CmdQueryState.ReadBuf[3] == 0x00 && CmdQueryState.ReadBuf[4] == 0x11) {
+				if (CmdQueryState.ReadBuf[1] == UsbCommand.HEADER1
+					&& CmdQueryState.ReadBuf[2] == UsbCommand.HEADER2 && CmdQueryState.ReadBuf[3] == 0x00 && CmdQueryState.ReadBuf[4] == UsbCommand.REPLY_DATA) {
 					CmdAckOK.Send(false);
 					if (CmdQueryState.ReadBuf[5] == 0x01) {
 						DebugServiceGlobal.InfoOutput("Query state:Machine is stoped");

@@ -6,14 +6,11 @@ using System.Threading.Tasks;
 namespace DebugService
 {
 	/// <summary>
-	/// Description of FromDownLoadCode.
+	/// Sends the download command, then each data package in order, each waiting for an ack.
+	/// DownSuccess is true only if every send returned.
 	/// </summary>
 	internal class FromDownLoadCode:Form
 	{
-		/// <summary>
-		/// Sends the download command, then each data package in order, each waiting for an ack.
-		/// DownSuccess is true only if every send returned.
-		/// </summary>
 		public UsbHID Usb{get;set;}
 		public bool DownSuccess{get;set;}
 		public UsbCommand CmdDownload{get;set;}

@@ -14,10 +14,10 @@ namespace DebugService
 		{
 
 		}
-		public InstItem(int v, int mv)
+		public InstItem(int value, int maskValue)
 		{
-			Value=v;
-			MaskValue=mv;
+			Value=value;
+			MaskValue=maskValue;
 		}
 	}
 }
