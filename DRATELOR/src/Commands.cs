@@ -24,7 +24,7 @@ namespace DRATELOR
         public const byte CMD_ID_STEP_OUT = 0xA5;
         public const byte CMD_ID_READ_DATA = 0xA6;
         public const byte CMD_ID_QUERY_STOP = 0xA7;
-        public const byte CMD_ID_FIRMWAER_UPDATE = 0xA8;
+        public const byte CMD_ID_FIRMWARE_UPDATE = 0xA8;
         public const byte CMD_ID_PAUSE = 0xA9;
         public const byte CMD_ID_RESET = 0xAA;
         public const byte CMD_ID_READ_DEVICE_VER = 0xAC;
@@ -57,7 +57,7 @@ namespace DRATELOR
         /// </summary>
         public const byte DAT_TYPE_CODE = 0x01;
         public const byte DAT_TYPE_RAM_DAT = 0x02;
-        public const byte DAT_TYPE_FIREWARE_DAT = 0x03;
+        public const byte DAT_TYPE_FIRMWARE_DAT = 0x03;
 
         public const byte DAT_TYPE_READ_CODE_DAT = 0x17;
         public const byte DAT_TYPE_IDATA = 0x18;
@@ -73,43 +73,43 @@ namespace DRATELOR
         /// Every command descriptor passes CMD_ID_ACK_OK as its first argument; only the two ack
         /// descriptors further down pass CMD_ID_ACK_NG there.
         /// </summary>
-        public static UsbCommand CmdReset = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_RESET, "Reset");
-        public static UsbCommand CmdDownload = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_PROGRAM_DOWNLOAD, "Download");
-        public static UsbCommand CmdSetBreakpoint = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_SET_BREAKPOINT, "Breakpoint");
-        public static UsbCommand CmdStep = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_STEP, "Step");
-        public static UsbCommand CmdRun = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_RUN, "Run");
-        public static UsbCommand CmdReadCode = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_READCODE, "Read Code");
+        public static UsbCommand CmdReset = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_RESET, "Reset");
+        public static UsbCommand CmdDownload = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_PROGRAM_DOWNLOAD, "Download");
+        public static UsbCommand CmdSetBreakpoint = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_SET_BREAKPOINT, "Breakpoint");
+        public static UsbCommand CmdStep = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_STEP, "Step");
+        public static UsbCommand CmdRun = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_RUN, "Run");
+        public static UsbCommand CmdReadCode = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_READCODE, "Read Code");
 
-        public static UsbCommand CmdWriteData = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_WRITE_DATA, "Write Data");
-        public static UsbCommand CmdReadData = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_READ_DATA, "Read Data");
+        public static UsbCommand CmdWriteData = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_WRITE_DATA, "Write Data");
+        public static UsbCommand CmdReadData = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_READ_DATA, "Read Data");
 
-        public static UsbCommand CmdWritePC = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_WRITE_PC, "Write PC");
-        public static UsbCommand CmdReadPC = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_READ_PC, "Read PC");
-        public static UsbCommand CmdFPGAConfig = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_FPGA_CONFIG, "FPGA Config");
+        public static UsbCommand CmdWritePC = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_WRITE_PC, "Write PC");
+        public static UsbCommand CmdReadPC = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_READ_PC, "Read PC");
+        public static UsbCommand CmdFPGAConfig = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_FPGA_CONFIG, "FPGA Config");
 
-        public static UsbCommand CmdRunToAddr = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_RUN_TO_ADDR, "Run To Cursor");
-        public static UsbCommand CmdQueryState = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_QUERY_STOP, "Query State");
-        public static UsbCommand CmdRunToCurAndStep = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_RUN_TO_CUR_AND_STEP, "Run To Cursor And Step");
-        public static UsbCommand CmdPause = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_PAUSE, "Pause");
-        public static UsbCommand CmdDownloadChipConfig = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_DOWNLOAD_CHIPCONFIG, "Download chip configword");
+        public static UsbCommand CmdRunToAddr = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_RUN_TO_ADDR, "Run To Cursor");
+        public static UsbCommand CmdQueryState = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_QUERY_STOP, "Query State");
+        public static UsbCommand CmdRunToCurAndStep = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_RUN_TO_CUR_AND_STEP, "Run To Cursor And Step");
+        public static UsbCommand CmdPause = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_PAUSE, "Pause");
+        public static UsbCommand CmdDownloadChipConfig = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_DOWNLOAD_CHIPCONFIG, "Download chip configword");
 
-        public static UsbCommand CmdQuerySimulatorConnectionState = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_QUERY_SIMULATOR_CONNECT_STATE, "Query Simulator Connection State");
-        public static UsbCommand CmdQuerySimulatorType = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_QUERY_SIMULATOR_TYPE, "Query Simulator Type");
-        public static UsbCommand CmdQuerySimulatorVer = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_QUERY_SIMULATOR_VER, "Query Simulator Version");
+        public static UsbCommand CmdQuerySimulatorConnectionState = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_QUERY_SIMULATOR_CONNECT_STATE, "Query Simulator Connection State");
+        public static UsbCommand CmdQuerySimulatorType = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_QUERY_SIMULATOR_TYPE, "Query Simulator Type");
+        public static UsbCommand CmdQuerySimulatorVer = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_QUERY_SIMULATOR_VER, "Query Simulator Version");
 
-        public static UsbCommand CmdReadDeviceSerial = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_READ_DEVICE_SERIAL, "Read Device Serial Number");
-        public static UsbCommand CmdReadDeviceVersion = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_READ_DEVICE_VER, "Read Device Verison");
-        public static UsbCommand CmdReadDeviceType = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_OK, DRATELOR.Commands.CMD_ID_QUERY_DEVICE_TYPE, "Read Device Type");
+        public static UsbCommand CmdReadDeviceSerial = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_READ_DEVICE_SERIAL, "Read Device Serial Number");
+        public static UsbCommand CmdReadDeviceVersion = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_READ_DEVICE_VER, "Read Device Verison");
+        public static UsbCommand CmdReadDeviceType = new UsbCommand(CMD_ID_ACK_OK, CMD_ID_QUERY_DEVICE_TYPE, "Read Device Type");
 
         // ack值        
-        public static UsbCommand CmdAckOK = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_NG, DRATELOR.Commands.CMD_ID_ACK_OK, "OK");
-        public static UsbCommand CmdAckNG = new UsbCommand(DRATELOR.Commands.CMD_ID_ACK_NG, DRATELOR.Commands.CMD_ID_ACK_NG, "NG");
+        public static UsbCommand CmdAckOK = new UsbCommand(CMD_ID_ACK_NG, CMD_ID_ACK_OK, "OK");
+        public static UsbCommand CmdAckNG = new UsbCommand(CMD_ID_ACK_NG, CMD_ID_ACK_NG, "NG");
 
         /// <summary>
         /// Data descriptors carry only a data type tag and a label, no ack byte.
         /// </summary>
-        public static UsbDataCommand DatCmdCode = new UsbDataCommand(DRATELOR.Commands.DAT_TYPE_CODE, "Code Data");
-        public static UsbDataCommand DatCmdData = new UsbDataCommand(DRATELOR.Commands.DAT_TYPE_RAM_DAT, "Data Data");
-        public static UsbDataCommand DatCmdCodeRead = new UsbDataCommand(DRATELOR.Commands.DAT_TYPE_READ_CODE_DAT, "Data Read Code");
+        public static UsbDataCommand DatCmdCode = new UsbDataCommand(DAT_TYPE_CODE, "Code Data");
+        public static UsbDataCommand DatCmdData = new UsbDataCommand(DAT_TYPE_RAM_DAT, "Data Data");
+        public static UsbDataCommand DatCmdCodeRead = new UsbDataCommand(DAT_TYPE_READ_CODE_DAT, "Data Read Code");
     }
 }

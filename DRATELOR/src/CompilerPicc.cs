@@ -28,9 +28,9 @@ namespace DRATELOR
             // The pattern only matches lines that begin with "warnning" or "error"; any other line
             // yields null. Group 2 is the path, group 3 the line number, and group 4 (the column)
             // is ignored.
-            string pattem = @"^(warnning|error):([\s\S]+)\((\d+)\):\((\d+)\)";
+            string pattern = @"^(warnning|error):([\s\S]+)\((\d+)\):\((\d+)\)";
             Tuple<string, string, int> messageTuple = null;
-            Match m = Regex.Match(srcMsg, pattem);
+            Match m = Regex.Match(srcMsg, pattern);
 
             if (m.Success)
             {
@@ -143,40 +143,40 @@ namespace DRATELOR
             // again.
             Manager.CommandExe.cmdList.Clear();
             //添加编译命令
-            RedirectDll.Command cmm = new Command();
+            RedirectDll.Command compileCmd = new Command();
             string strExePath = string.Format("{0}\\{1}", Manager.ExecutablePath, project.CurChip.CCompileExeName);
-            cmm.Cmd = string.Format("\"{0}\"", strExePath);
-            DRATELORGlobal.InfoOutput("Compile EXE:" + cmm.Cmd);
+            compileCmd.Cmd = string.Format("\"{0}\"", strExePath);
+            DRATELORGlobal.InfoOutput("Compile EXE:" + compileCmd.Cmd);
             // A missing compiler throws before anything is queued or run, so the protection and
             // stack steps are skipped too.
             if (!File.Exists(strExePath))
             {
-                throw new Exception(string.Format("File {0} not found,compile exit!", cmm.Cmd));
+                throw new Exception(string.Format("File {0} not found,compile exit!", compileCmd.Cmd));
             }
                 
-            cmm.Arguments = compileCommand;
-            Manager.CommandExe.cmdList.Add(cmm);
+            compileCmd.Arguments = compileCommand;
+            Manager.CommandExe.cmdList.Add(compileCmd);
 
             //加密命令
             if (project.CurChip.CCSFileProtect)
             {
-                RedirectDll.Command cmm1 = new Command();
-                cmm1.Cmd = string.Format("\"{0}\\{1}\" ", Manager.ExecutablePath,"ccs_e.exe");
+                RedirectDll.Command protectCmd = new Command();
+                protectCmd.Cmd = string.Format("\"{0}\\{1}\" ", Manager.ExecutablePath,"ccs_e.exe");
                 // This step works on the .ccs file named after the project, so it must stay queued
                 // after the compile command that produces output.
-                cmm1.Arguments = string.Format("\"{0}\" {1}", Path.ChangeExtension(project.ProjectPath, ".ccs"),"-E");
-                Manager.CommandExe.cmdList.Add(cmm1);
+                protectCmd.Arguments = string.Format("\"{0}\" {1}", Path.ChangeExtension(project.ProjectPath, ".ccs"),"-E");
+                Manager.CommandExe.cmdList.Add(protectCmd);
             }
 
             //添加检查堆栈命令
             if (project.DisableStackOverflowCheck)
             {
-                RedirectDll.Command cmm2 = new Command();
-                cmm2.Cmd = string.Format("\"{0}\\{1}\" ", Manager.ExecutablePath, "StackChecker.exe");
+                RedirectDll.Command stackCheckCmd = new Command();
+                stackCheckCmd.Cmd = string.Format("\"{0}\\{1}\" ", Manager.ExecutablePath, "StackChecker.exe");
                 // The stack check reads the project's .lst file and is passed the chip's stack
                 // level; it is added only when DisableStackOverflowCheck is true.
-                cmm2.Arguments = string.Format("\"{0}\" {1}", Path.ChangeExtension(project.ProjectPath, ".lst"), project.CurChip.StackLevel);
-                Manager.CommandExe.cmdList.Add(cmm2);
+                stackCheckCmd.Arguments = string.Format("\"{0}\" {1}", Path.ChangeExtension(project.ProjectPath, ".lst"), project.CurChip.StackLevel);
+                Manager.CommandExe.cmdList.Add(stackCheckCmd);
             }
 
             //执行命令

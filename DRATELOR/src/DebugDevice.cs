@@ -74,21 +74,18 @@ namespace DRATELOR
         /// <returns>设备序列号</returns>
         public static byte[] GetConnectedDeviceSerialNumber()
         {
-            int bLength      = 0;
-            byte[] byteArray = null;
-
             Commands.CmdReadDeviceSerial.SendForAck();
             // Byte 5 of the reply holds the serial length, and the serial bytes follow from byte
             // 6. A length of 0 gives an empty array.
-            bLength = Commands.CmdReadDeviceSerial.ReadBuf[5];
-            byteArray = new byte[bLength];
+            int serialLength = Commands.CmdReadDeviceSerial.ReadBuf[5];
+            byte[] serial = new byte[serialLength];
 
-            for (int i = 0; i < bLength; ++i)
+            for (int i = 0; i < serialLength; ++i)
             {
-                byteArray[i] = Commands.CmdReadDeviceSerial.ReadBuf[6 + i];
+                serial[i] = Commands.CmdReadDeviceSerial.ReadBuf[6 + i];
             }
 
-            return byteArray;
+            return serial;
         }
     }
 }

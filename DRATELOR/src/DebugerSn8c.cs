@@ -28,7 +28,7 @@ namespace DRATELOR
 
             // 为反汇编调试器中的函数库调试器ramReader成员赋值，
             // 因为在反汇编调试器完成函数库的执行操作取得执行后断点后该值需要被用到
-            DisassemblyDebuger.ramReader = ((DebugService.DebugerAsm)sn8cDebuger).ramReader;
+            DisassemblyDebuger.ramReader = sn8cDebuger.ramReader;
 
             DisassemblyDebuger.ProjectPath = PrjManager.CurProject.ProjectPath;
             DisassemblyDebuger.MachCodes = MachCodes;

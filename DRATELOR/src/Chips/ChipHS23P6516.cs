@@ -31,9 +31,7 @@ namespace DRATELOR.Chips
         {
             this.Sfrs.Add(new Sfr("L", 0x80, 0x80, 0x80, true));
             this.Sfrs.Add(new Sfr("H", 0x81, 0x81, 0x81, true));
-            // 130 is 0x82, so L, H and R occupy 0x80 to 0x82 in sequence. Decimal and hex literals
-            // are mixed throughout this method for the same kind of value.
-            this.Sfrs.Add(new Sfr("R", 130, 130, 130, true));
+            this.Sfrs.Add(new Sfr("R", 0x82, 0x82, 0x82, true));
             this.Sfrs.Add(new Sfr("Z", 0x83, 0x83, 0x83, true));
             this.Sfrs.Add(new Sfr("Y", 0x84, 0x84, 0x84, true));
             this.Sfrs.Add(new Sfr("X", 0x85, 0x85, 0x85, true));
@@ -126,8 +124,7 @@ namespace DRATELOR.Chips
             sfr.Bits.Add(new Sfr("--", 7, 0x9f, 0x9f, true));
             this.Sfrs.Add(sfr);
 
-            // 160 is 0xA0, the address just after PEDGE at 0x9F.
-            this.Sfrs.Add(new Sfr("P0M", 160, 160, 160, true));
+            this.Sfrs.Add(new Sfr("P0M", 0xa0, 0xa0, 0xa0, true));
             this.Sfrs.Add(new Sfr("P1M", 0xa1, 0xa1, 0xa1, true));
             this.Sfrs.Add(new Sfr("P2M", 0xa2, 0xa2, 0xa2, true));
             this.Sfrs.Add(new Sfr("P4M", 0xa3, 0xa3, 0xa3, true));
@@ -135,8 +132,7 @@ namespace DRATELOR.Chips
             this.Sfrs.Add(new Sfr("P1", 0xa6, 0xa6, 0xa6, true));
             this.Sfrs.Add(new Sfr("P2", 0xa7, 0xa7, 0xa7, true));
             this.Sfrs.Add(new Sfr("P4", 0xa8, 0xa8, 0xa8, true));
-            // 170 is 0xAA, so the four pull-up registers P0UR to P4UR occupy 0xAA to 0xAD.
-            this.Sfrs.Add(new Sfr("P0UR", 170, 170, 170, true));
+            this.Sfrs.Add(new Sfr("P0UR", 0xaa, 0xaa, 0xaa, true));
             this.Sfrs.Add(new Sfr("P1UR", 0xab, 0xab, 0xab, true));
             this.Sfrs.Add(new Sfr("P2UR", 0xac, 0xac, 0xac, true));
             this.Sfrs.Add(new Sfr("P4UR", 0xad, 0xad, 0xad, true));
@@ -167,11 +163,9 @@ namespace DRATELOR.Chips
             this.Sfrs.Add(new Sfr("LCD_ADDR", 0xb2, 0xb2, 0xb2, true));
             this.Sfrs.Add(new Sfr("LCD_CT1", 0xb3, 0xb3, 0xb3, true));
 
-            // 180 is 0xB4. The bit fields below give this address as 180 for bits 0 and 1 and as
-            // 0xB4 for the rest, which is the same value.
-            sfr = new Sfr("LCD_CT2", 180, 180, 180, true);
-            sfr.Bits.Add(new Sfr("COMSX0", 0, 180, 180, true));
-            sfr.Bits.Add(new Sfr("COMSX1", 1, 180, 180, true));
+            sfr = new Sfr("LCD_CT2", 0xb4, 0xb4, 0xb4, true);
+            sfr.Bits.Add(new Sfr("COMSX0", 0, 0xb4, 0xb4, true));
+            sfr.Bits.Add(new Sfr("COMSX1", 1, 0xb4, 0xb4, true));
             sfr.Bits.Add(new Sfr("--", 2, 0xb4, 0xb4, true));
             sfr.Bits.Add(new Sfr("--", 3, 0xb4, 0xb4, true));
             sfr.Bits.Add(new Sfr("COMSX4", 4, 0xb4, 0xb4, true));
@@ -212,11 +206,10 @@ namespace DRATELOR.Chips
             sfr.Bits.Add(new Sfr("--", 7, 0xbc, 0xbc, true));
             this.Sfrs.Add(sfr);
 
-            // 189 is 0xBD and 190 is 0xBE, so TC0D1 and TC0D2 directly follow TC0M1 at 0xBC.
-            sfr = new Sfr("TC0D1", 189, 189, 189, true);
+            sfr = new Sfr("TC0D1", 0xbd, 0xbd, 0xbd, true);
             this.Sfrs.Add(sfr);
 
-            sfr = new Sfr("TC0D2", 190, 190, 190, true);
+            sfr = new Sfr("TC0D2", 0xbe, 0xbe, 0xbe, true);
             this.Sfrs.Add(sfr);
 
             this.Sfrs.Add(new Sfr("P0SS", 0xc0, 0xc0, 0xc0, true));
@@ -226,16 +219,15 @@ namespace DRATELOR.Chips
             this.Sfrs.Add(new Sfr("PCTRL", 0xc6, 0xc6, 0xc6, true));
             this.Sfrs.Add(new Sfr("ADPCON", 0xc7, 0xc7, 0xc7, true));
             
-            // 200 is 0xC8, so ADM directly follows ADPCON at 0xC7 and precedes ADB at 0xC9.
-            sfr = new Sfr("ADM", 200, 200, 200, true);
-            sfr.Bits.Add(new Sfr("CHS0", 0, 200, 200, true));
-            sfr.Bits.Add(new Sfr("CHS1", 1, 200, 200, true));
-            sfr.Bits.Add(new Sfr("CHS2", 2, 200, 200, true));
-            sfr.Bits.Add(new Sfr("--", 3, 200, 200, true));
-            sfr.Bits.Add(new Sfr("GCHS", 4, 200, 200, true));
-            sfr.Bits.Add(new Sfr("EOC", 5, 200, 200, true));
-            sfr.Bits.Add(new Sfr("ADS", 6, 200, 200, true));
-            sfr.Bits.Add(new Sfr("ADENB", 7, 200, 200, true));
+            sfr = new Sfr("ADM", 0xc8, 0xc8, 0xc8, true);
+            sfr.Bits.Add(new Sfr("CHS0", 0, 0xc8, 0xc8, true));
+            sfr.Bits.Add(new Sfr("CHS1", 1, 0xc8, 0xc8, true));
+            sfr.Bits.Add(new Sfr("CHS2", 2, 0xc8, 0xc8, true));
+            sfr.Bits.Add(new Sfr("--", 3, 0xc8, 0xc8, true));
+            sfr.Bits.Add(new Sfr("GCHS", 4, 0xc8, 0xc8, true));
+            sfr.Bits.Add(new Sfr("EOC", 5, 0xc8, 0xc8, true));
+            sfr.Bits.Add(new Sfr("ADS", 6, 0xc8, 0xc8, true));
+            sfr.Bits.Add(new Sfr("ADENB", 7, 0xc8, 0xc8, true));
             this.Sfrs.Add(sfr);
 
             this.Sfrs.Add(new Sfr("ADB", 0xc9, 0xc9, 0xc9, true));
@@ -332,9 +324,9 @@ namespace DRATELOR.Chips
             sfr.Bits.Add(new Sfr("GIE", 7, 0xef, 0xef, true));
             this.Sfrs.Add(sfr);
 
-            // 240 is 0xF0. The stack entries fill every address from 0xF0 to 0xFF, two addresses
+            // The stack entries fill every address from 0xF0 to 0xFF, two addresses
             // per listed name.
-            this.Sfrs.Add(new Sfr("STK7L", 240, 240, 240, true));
+            this.Sfrs.Add(new Sfr("STK7L", 0xf0, 0xf0, 0xf0, true));
             this.Sfrs.Add(new Sfr("STK7L", 0xf1, 0xf1, 0xf1, true));
             this.Sfrs.Add(new Sfr("STK6L", 0xf2, 0xf2, 0xf2, true));
             this.Sfrs.Add(new Sfr("STK6L", 0xf3, 0xf3, 0xf3, true));
@@ -344,8 +336,7 @@ namespace DRATELOR.Chips
             this.Sfrs.Add(new Sfr("STK4L", 0xf7, 0xf7, 0xf7, true));
             this.Sfrs.Add(new Sfr("STK3L", 0xf8, 0xf8, 0xf8, true));
             this.Sfrs.Add(new Sfr("STK3L", 0xf9, 0xf9, 0xf9, true));
-            // 250 is 0xFA.
-            this.Sfrs.Add(new Sfr("STK2L", 250, 250, 250, true));
+            this.Sfrs.Add(new Sfr("STK2L", 0xfa, 0xfa, 0xfa, true));
             this.Sfrs.Add(new Sfr("STK2L", 0xfb, 0xfb, 0xfb, true));
             this.Sfrs.Add(new Sfr("STK1L", 0xfc, 0xfc, 0xfc, true));
             this.Sfrs.Add(new Sfr("STK1L", 0xfd, 0xfd, 0xfd, true));
@@ -403,21 +394,19 @@ namespace DRATELOR.Chips
         /// </summary>
         public override DebugDevice GetDebugDevice(string deviceType)
         {
-            DebugDevice device1 = new DebugDevice();
+            DebugDevice device = new DebugDevice();
             // Device and simulator both use Type 2 and Version 0. Keep them matched if either
             // changes.
-            device1.Type = 2;
-            device1.Version = 0;
-            DebugDevice device = device1;
+            device.Type = 2;
+            device.Version = 0;
 
-            DebugSimulator simulator1 = new DebugSimulator();
-            simulator1.Type = 2;
-            simulator1.Version = 0;
+            DebugSimulator simulator = new DebugSimulator();
+            simulator.Type = 2;
+            simulator.Version = 0;
             // Config and CodeFirst are both true, and ConfigID is 3 for this chip.
-            simulator1.Config = true;
-            simulator1.CodeFirst = true;
-            simulator1.ConfigID = 3;
-            DebugSimulator simulator = simulator1;
+            simulator.Config = true;
+            simulator.CodeFirst = true;
+            simulator.ConfigID = 3;
 
             // The device holds exactly one simulator entry.
             device.SimulatorList.Add(simulator);

@@ -22,8 +22,7 @@ namespace DRATELOR.Src.Chips
             ConfigAddr = 2048;
 
             // The form is linked back to this chip so it can reach chip data.
-            FormHS23P6620Config form = new FormHS23P6620Config();
-            ConfigForm = form;
+            ConfigForm = new FormHS23P6620Config();
             ConfigForm.Chip = this;
         }
     }
