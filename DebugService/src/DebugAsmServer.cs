@@ -93,15 +93,15 @@ namespace DebugService
 				Match m = Regex.Match(strTXT, pat);
 				if (m.Success == true)
 				{
-					uint temp = 0;
+					uint value = 0;
 					AsmListFileLineItem item = new AsmListFileLineItem();
 					// A failed hex parse leaves 0, so a bad field maps to address 0 and is not
 					// skipped.
-					uint.TryParse(m.Groups[1].Value, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.CurrentCulture, out temp);
-					item.Addr = temp;
+					uint.TryParse(m.Groups[1].Value, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.CurrentCulture, out value);
+					item.Addr = value;
 
-					uint.TryParse(m.Groups[2].Value, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.CurrentCulture, out temp);
-					item.MachCode = temp;
+					uint.TryParse(m.Groups[2].Value, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.CurrentCulture, out value);
+					item.MachCode = value;
 
 					item.FilePath = m.Groups[3].Value;
 
@@ -120,25 +120,25 @@ namespace DebugService
 			//AddrMap
 			for (int i = 0; i < ListFileLineList.Count; i++)
 			{
-				AsmListFileLineItem temp = ListFileLineList[i];
+				AsmListFileLineItem listItem = ListFileLineList[i];
 				// Duplicate addresses overwrite the earlier entry, so AddrMap keeps the last
 				// source line listed for each address.
-				if (!AddrMap.ContainsKey(temp.Addr))
+				if (!AddrMap.ContainsKey(listItem.Addr))
 				{
 					AsmAddrItem item = new AsmAddrItem();
-					item.Addr = temp.Addr;
-					item.FilePath = temp.FilePath;
-					item.LineNum = temp.LineNum;
-					item.MachCode = temp.MachCode;
-					AddrMap.Add(temp.Addr, item);
+					item.Addr = listItem.Addr;
+					item.FilePath = listItem.FilePath;
+					item.LineNum = listItem.LineNum;
+					item.MachCode = listItem.MachCode;
+					AddrMap.Add(listItem.Addr, item);
 				}
 				else
 				{
-					AsmAddrItem item = AddrMap[temp.Addr];
-					item.Addr = temp.Addr;
-					item.FilePath = temp.FilePath;
-					item.LineNum = temp.LineNum;
-					item.MachCode = temp.MachCode;
+					AsmAddrItem item = AddrMap[listItem.Addr];
+					item.Addr = listItem.Addr;
+					item.FilePath = listItem.FilePath;
+					item.LineNum = listItem.LineNum;
+					item.MachCode = listItem.MachCode;
 				}
 			}
 
@@ -147,18 +147,18 @@ namespace DebugService
 
 			for (int i = 0; i < ListFileLineList.Count; i++)
 			{
-				AsmListFileLineItem temp = ListFileLineList[i];
-				if (FileMap.ContainsKey(temp.FilePath))
+				AsmListFileLineItem listItem = ListFileLineList[i];
+				if (FileMap.ContainsKey(listItem.FilePath))
 				{
-					AsmFileItem fileTemp = FileMap[temp.FilePath];
-					GenerateFileLineList(fileTemp, temp);
+					AsmFileItem fileItem = FileMap[listItem.FilePath];
+					GenerateFileLineList(fileItem, listItem);
 				}
 				else
 				{
-					AsmFileItem fileTemp = new AsmFileItem();
-					fileTemp.FilePath = temp.FilePath;
-					GenerateFileLineList(fileTemp, temp);
-					FileMap.Add(temp.FilePath, fileTemp);
+					AsmFileItem fileItem = new AsmFileItem();
+					fileItem.FilePath = listItem.FilePath;
+					GenerateFileLineList(fileItem, listItem);
+					FileMap.Add(listItem.FilePath, fileItem);
 				}
 			}
 		#endregion
@@ -170,13 +170,13 @@ namespace DebugService
 		/// </summary>
 		protected virtual void GenerateFileLineList(AsmFileItem fileItem, AsmListFileLineItem listItem)
 		{
-			List<AsmLineItem> LineList = fileItem.LineList;
+			List<AsmLineItem> lineList = fileItem.LineList;
 			AsmLineItem asmItem = null;
-			for (int order = 0; order < LineList.Count; order++)
+			for (int order = 0; order < lineList.Count; order++)
 			{
-				if (LineList[order].LineNum == listItem.LineNum)
+				if (lineList[order].LineNum == listItem.LineNum)
 				{
-					asmItem = LineList[order];
+					asmItem = lineList[order];
 					break;
 				}
 			}
@@ -186,11 +186,11 @@ namespace DebugService
 				return;
 			}
 
-			AsmLineItem temp = new AsmLineItem();
-			temp.LineNum = listItem.LineNum;
-			temp.FilePath = listItem.FilePath;
-			temp.CodeList.Add(new Tuple<uint, uint>(listItem.Addr, listItem.MachCode));
-			LineList.Add(temp);
+			AsmLineItem lineItem = new AsmLineItem();
+			lineItem.LineNum = listItem.LineNum;
+			lineItem.FilePath = listItem.FilePath;
+			lineItem.CodeList.Add(new Tuple<uint, uint>(listItem.Addr, listItem.MachCode));
+			lineList.Add(lineItem);
 		}
 
 
@@ -270,13 +270,13 @@ namespace DebugService
 						Match m = Regex.Match(strTXT, pat);
 						if (m.Success == true)
 						{
-							uint temp = 0;
+							uint value = 0;
 							AsmListFileLineItem item = new AsmListFileLineItem();
-							uint.TryParse(m.Groups[1].Value, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.CurrentCulture, out temp);
-							item.Addr = temp;
+							uint.TryParse(m.Groups[1].Value, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.CurrentCulture, out value);
+							item.Addr = value;
 
-							uint.TryParse(m.Groups[2].Value, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.CurrentCulture, out temp);
-							item.MachCode = temp;
+							uint.TryParse(m.Groups[2].Value, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.CurrentCulture, out value);
+							item.MachCode = value;
 
 							item.FilePath = inputFile;
 
@@ -293,23 +293,23 @@ namespace DebugService
 			//AddrMap
 			for (int i = 0; i < ListFileLineList.Count; i++)
 			{
-				AsmListFileLineItem temp = ListFileLineList[i];
-				if (!AddrMap.ContainsKey(temp.Addr))
+				AsmListFileLineItem listItem = ListFileLineList[i];
+				if (!AddrMap.ContainsKey(listItem.Addr))
 				{
 					AsmAddrItem item = new AsmAddrItem();
-					item.Addr = temp.Addr;
-					item.FilePath = temp.FilePath;
-					item.LineNum = temp.LineNum;
-					item.MachCode = temp.MachCode;
-					AddrMap.Add(temp.Addr, item);
+					item.Addr = listItem.Addr;
+					item.FilePath = listItem.FilePath;
+					item.LineNum = listItem.LineNum;
+					item.MachCode = listItem.MachCode;
+					AddrMap.Add(listItem.Addr, item);
 				}
 				else
 				{
-					AsmAddrItem item = AddrMap[temp.Addr];
-					item.Addr = temp.Addr;
-					item.FilePath = temp.FilePath;
-					item.LineNum = temp.LineNum;
-					item.MachCode = temp.MachCode;
+					AsmAddrItem item = AddrMap[listItem.Addr];
+					item.Addr = listItem.Addr;
+					item.FilePath = listItem.FilePath;
+					item.LineNum = listItem.LineNum;
+					item.MachCode = listItem.MachCode;
 				}
 			}
 
@@ -318,18 +318,18 @@ namespace DebugService
 
 			for (int i = 0; i < ListFileLineList.Count; i++)
 			{
-				AsmListFileLineItem temp = ListFileLineList[i];
-				if (FileMap.ContainsKey(temp.FilePath))
+				AsmListFileLineItem listItem = ListFileLineList[i];
+				if (FileMap.ContainsKey(listItem.FilePath))
 				{
-					AsmFileItem fileTemp = FileMap[temp.FilePath];
-					GenerateFileLineList(fileTemp, temp);
+					AsmFileItem fileItem = FileMap[listItem.FilePath];
+					GenerateFileLineList(fileItem, listItem);
 				}
 				else
 				{
-					AsmFileItem fileTemp = new AsmFileItem();
-					fileTemp.FilePath = temp.FilePath;
-					GenerateFileLineList(fileTemp, temp);
-					FileMap.Add(temp.FilePath, fileTemp);
+					AsmFileItem fileItem = new AsmFileItem();
+					fileItem.FilePath = listItem.FilePath;
+					GenerateFileLineList(fileItem, listItem);
+					FileMap.Add(listItem.FilePath, fileItem);
 				}
 			}
 		#endregion
