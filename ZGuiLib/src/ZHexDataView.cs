@@ -42,7 +42,7 @@ namespace ZGuiLib
         private int _datNumPerLine; // 一个数据行显示的数据个数
 
         private DataType _dataType = DataType.DTByte; // 数据类型
-        private ZHexDataLine[] _dataLines; // 数据行
+        private ZHexDataLine[] _dataLines = new ZHexDataLine[0]; // 数据行
 
         /// <summary>
         /// 地址列有效宽度

@@ -120,6 +120,13 @@ namespace DRATELOR.Tests
         public void HexDataView_LaysOutLinesAndGotoMovesTheFirstAddress()
         {
             ZHexDataView view = HexView(20);
+            // Under Mono a layout that shows or hides a scroll bar paints at once, before the view has lines.
+            using (Bitmap bitmap = new Bitmap(10, 10))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                typeof(ZHexDataView).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(view, new object[] { new PaintEventArgs(g, Rectangle.Empty) });
+            }
             using (Form form = Host(view))
             {
                 view.Init();
